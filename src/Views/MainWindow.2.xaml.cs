@@ -1,6 +1,5 @@
 using System;
 using System.Windows;
-using System.Windows.Controls;
 using GALRAVIO.Log;
 using GALRAVIO.Properties;
 using GALRAVIO.ViewModels;
@@ -182,12 +181,12 @@ namespace GALRAVIO.Views
       //Recalc the cursor position
       curvesCursor.XValue = CurvesTeeChart.Series[0].XScreenToValue(curvesmouseXValue);
 
-      // The same curvesCursor field is assigned in both chart setup methods, so it refers to the
-      // cursor of whichever chart was set up last.
+      // Each chart has its own cursor: curvesCursor on the curves chart, tirCursor on the TIR chart.
       curvesCursor.Active = ((PumpInformationViewModel)this.DataContext).CurvesShowCursor;
       CurvesTeeChart.Invalidate();
 
-      curvesCursor.XValue = TIRTeeChart.Series[0].XScreenToValue(curvesmouseXValue);
+      tirCursor.XValue = TIRTeeChart.Series[0].XScreenToValue(curvesmouseXValue);
+      tirCursor.Active = ((PumpInformationViewModel)this.DataContext).CurvesShowCursor;
       TIRTeeChart.Invalidate();
     }
 
@@ -475,7 +474,7 @@ namespace GALRAVIO.Views
         }
 
         double v = 0;
-        for (int i = 0; i < TIRTeeChart.Series.Count - 2; i++)
+        for (int i = 0; i < TIRTeeChart.Series.Count; i++)
         {
           if (TIRTeeChart.Series[i].XValues.Count > 1 && TIRTeeChart.Series[i].Visible)
           {
@@ -658,20 +657,19 @@ namespace GALRAVIO.Views
         TIRTeeChart.Series.Add(fastLine[i]);
       }
 
-      // This overwrites the cursor field set by InitializeCurvesChart, so the field afterwards
-      // refers to this chart's cursor.
-      curvesCursor = new Steema.TeeChart.WPF.Tools.CursorTool(TIRTeeChart.Chart);
-      curvesCursor.Style = Steema.TeeChart.WPF.Tools.CursorToolStyles.Vertical;  //set the cursor to cross the chart
-      curvesCursor.Snap = true;
-      curvesCursor.SnapStyle = Steema.TeeChart.WPF.Tools.SnapStyle.Vertical;
-      curvesCursor.Series = TIRTeeChart.Series[0];
-      curvesCursor.Active = ((PumpInformationViewModel)this.DataContext).CurvesShowCursor;
-      curvesCursor.Pen.Style = System.Windows.Media.DashStyles.Dot;
-      curvesCursor.Pen.Width = 2;
-      curvesCursor.Pen.Color = System.Windows.Media.Colors.White;
-      curvesCursor.FollowMouse = false;
+      // The TIR chart keeps its own cursor, so the curves chart's cursor stays in curvesCursor.
+      tirCursor = new Steema.TeeChart.WPF.Tools.CursorTool(TIRTeeChart.Chart);
+      tirCursor.Style = Steema.TeeChart.WPF.Tools.CursorToolStyles.Vertical;  //set the cursor to cross the chart
+      tirCursor.Snap = true;
+      tirCursor.SnapStyle = Steema.TeeChart.WPF.Tools.SnapStyle.Vertical;
+      tirCursor.Series = TIRTeeChart.Series[0];
+      tirCursor.Active = ((PumpInformationViewModel)this.DataContext).CurvesShowCursor;
+      tirCursor.Pen.Style = System.Windows.Media.DashStyles.Dot;
+      tirCursor.Pen.Width = 2;
+      tirCursor.Pen.Color = System.Windows.Media.Colors.White;
+      tirCursor.FollowMouse = false;
 
-      curvesCursor.Change += curvesCursor_Change;
+      tirCursor.Change += curvesCursor_Change;
 
       TIRTeeChart.AfterDraw += TIRTeeChart_AfterDraw;
 

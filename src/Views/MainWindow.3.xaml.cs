@@ -2,28 +2,18 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
-using System.Reflection;
 using System.Threading;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Data;
 using System.Windows.Input;
-using System.Windows.Media;
 using System.Windows.Shapes;
 using System.Windows.Threading;
-using GALRAVIO.Production;
-using Steema.TeeChart;
-using Steema.TeeChart.Export;
-using Steema.TeeChart.Printing;
-using Steema.TeeChart.Styles;
 using GALRAVIO.Converters;
-using GALRAVIO.Enums;
 using GALRAVIO.Helpers;
 using GALRAVIO.Log;
 using GALRAVIO.Models;
 using GALRAVIO.ViewModels;
-using TeeChart8;
-using Window = System.Windows.Window;
 
 namespace GALRAVIO.Views
 {
@@ -32,12 +22,9 @@ namespace GALRAVIO.Views
     /// </summary>
     public partial class MainWindow
     {
-        // declare the size of the Realtime Chart view window (in terms of pulses) of TIR chart.
-        private readonly double rtGraphXAxisLenth = GRAPH_X_AXIS_SIZE;
-
         // declare the data sampling rate as 0.1 second per data point.
         // This is dependent on the system, which generates data at 10Hz (ie 0.1 second per data point)
-        private readonly double rtGraphSampleRateSeconds = 0.1;
+        private double rtGraphSampleRateSeconds = 0.1;
 
         //the color for generating lines and marks for Profile and Curves
         private readonly System.Windows.Media.Brush MarkColorA = System.Windows.Media.Brushes.Blue;
@@ -557,7 +544,7 @@ namespace GALRAVIO.Views
 
         private void SaveFilteredConnectionsToFile(object sender, RoutedEventArgs e)
         {
-            Mediator.NotifyColleagues("SaveFilteredConnections", _VM.ConnectionsView.Cast<PumpConnectionInfo>().ToList());
+            Mediator.NotifyColleagues("SaveFilteredConnections", _VM.ConnectionsView.Cast<PumpConnection>().ToList());
         }
         #endregion
 
@@ -585,6 +572,46 @@ namespace GALRAVIO.Views
             InitializeTempCompPolyResidualsChart();
 
             _VM.ConcentrationUnits = Properties.Settings.Default.ConcentrationUnits;
+        }
+
+        /// <summary>
+        /// Centres the window on the work area of the screen, shrunk to fit when the work area is
+        /// smaller than the window.
+        /// </summary>
+        private void SetMainWindowPosition()
+        {
+            Rect workArea = SystemParameters.WorkArea;
+            Width = Math.Min(Width, workArea.Width);
+            Height = Math.Min(Height, workArea.Height);
+            Left = workArea.Left + (workArea.Width - Width) / 2;
+            Top = workArea.Top + (workArea.Height - Height) / 2;
+        }
+
+        /// <summary>
+        /// Dragging the logo moves the window.
+        /// </summary>
+        private void logo_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
+        {
+            DragMove();
+        }
+
+        /// <summary>
+        /// Puts the new concentration units (a string) into the concentration axis titles of the
+        /// real-time, profile and concentration charts.
+        /// </summary>
+        private void UpdateConcentrationUnits(object arg)
+        {
+            string units = arg as string;
+            if (units == null)
+            {
+                return;
+            }
+            Application.Current.Dispatcher.Invoke(DispatcherPriority.Normal, new Action(() =>
+            {
+                teeChart.Axes.Right.Title.Lines = new string[] { string.Format("Concentration ({0})", units) };
+                ProfilingTeeChart.Axes.Right.Title.Lines = new string[] { string.Format(" Concentration ({0}) / Sensor Fluid Temp (DegC)", units) };
+                ConcentrationTeeChart.Axes.Left.Title.Caption = string.Format("Concentration ({0})", units);
+            }));
         }
         #endregion
     }

@@ -10,14 +10,7 @@ namespace GALRAVIO.Views
     using System.Linq;
     using System.Text;
     using System.Windows;
-    using System.Windows.Controls;
-    using System.Windows.Input;
-    using System.Windows.Markup;
-    using Steema.TeeChart.WPF;
     using Steema.TeeChart.WPF.Data;
-    using Steema.TeeChart.WPF.Drawing;
-    using Steema.TeeChart.WPF.Tools;
-    using Steema.TeeChart.WPF.Styles;
 
     /// <summary>
     /// Interaction logic for MainWindow.xaml

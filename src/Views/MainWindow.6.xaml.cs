@@ -3,16 +3,13 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Input;
 using System.Windows.Media;
-using System.Windows.Threading;
 using Steema.TeeChart.WPF;
 using Steema.TeeChart.WPF.Styles;
 using Steema.TeeChart.WPF.Drawing;
 using GALRAVIO.Log;
 using GALRAVIO.Helpers;
 using GALRAVIO.ViewModels;
-using System.Xml.Serialization;
 using System.Threading;
-using GALRAVIO.Properties;
 using System.Windows.Controls;
 
 
@@ -25,17 +22,9 @@ namespace GALRAVIO.Views
     {
 
         private PumpInformationViewModel _VM = null;
-        Timer mTestTimer;
-
-        FastLine[] fastLine;
 
 
         #region real time traces
-
-        int rtGraphXAxisLenth;
-        double rtGraphSampleRateSeconds;
-        long rtGraphSampleRateSecondsTicks;
-        const int DEFAULT_RTGRAPH_TICK_RATE_MS = 100;
 
         void InitializeChart()
         {
@@ -297,10 +286,6 @@ namespace GALRAVIO.Views
 
         AxisZoom Zoom_CurrentAxis = null;
 
-        double TeeChart_RightAxisMaximum;
-        double TeeChart_RightAxisMinimum;
-        double TeeChart_RightAxisIncrement;
-
         private void TeeChart_MouseUp(object sender, MouseButtonEventArgs e)
         {
             if (m_bMouseDown)
@@ -419,8 +404,6 @@ namespace GALRAVIO.Views
                 }
             }
         }
-
-        private Point mCurrentMousePosition;
 
         private void UpdateRTGraphFromSystemStatus(object arg)
         {

@@ -1,18 +1,13 @@
 using System;
-using System.Configuration;
-using System.Data;
 using System.Linq;
 using System.Windows;
-using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media;
-using System.Windows.Media.Effects;
 using Steema.TeeChart.WPF;
 using Steema.TeeChart.WPF.Drawing;
 using Steema.TeeChart.WPF.Styles;
 using Steema.TeeChart.WPF.Tools;
 using GALRAVIO.ViewModels;
-using GALRAVIO.Helpers;
 
 namespace GALRAVIO.Views
 {

@@ -1,19 +1,14 @@
 namespace GALRAVIO.Views
 {
-    using SharpRaven;
 
     using Steema.TeeChart.WPF;
     using Steema.TeeChart.WPF.Styles;
 
     using System;
-    using System.Collections.Concurrent;
     using System.Collections.Generic;
     using System.IO;
     using System.Linq;
-    using System.Reflection;
     using System.Text;
-    using System.Threading;
-    using System.Diagnostics;
     using System.Windows;
     using System.Windows.Input;
     using System.Windows.Media;

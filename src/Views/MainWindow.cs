@@ -5,10 +5,7 @@ namespace GALRAVIO.Views
     using System.IO;
     using System.Linq;
     using System.Text;
-    using System.Threading;
     using System.Windows;
-    using System.Windows.Controls;
-    using System.Windows.Controls.Primitives;
     using Steema.TeeChart.WPF.Styles;
     using GALRAVIO.Models;
     using GALRAVIO.ViewModels;
@@ -915,8 +912,8 @@ namespace GALRAVIO.Views
                         var _adjTemp = TCCTest_Temperature_List[i] - 20;
                         var _ri_1stFit = _ri_raw - C1_1stOrder * _adjTemp;
                         var _ri_2ndFit = _ri_raw - C1_2ndOrder * _adjTemp - C2_2ndOrder * (float)Math.Pow(_adjTemp, 2);
-                        TCCTest_RI_1stFit_Corrected_List.Add(_ri_2ndFit);
-                        TCCTest_RI_2ndFit_Corrected_List.Add(_ri_1stFit);
+                        TCCTest_RI_1stFit_Corrected_List.Add(_ri_1stFit);
+                        TCCTest_RI_2ndFit_Corrected_List.Add(_ri_2ndFit);
                     }
                     TCCTest_DataIndex = 0;
                 }

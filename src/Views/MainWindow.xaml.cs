@@ -1,29 +1,15 @@
 using GALRAVIO.Helpers;
 using GALRAVIO.Log;
 using GALRAVIO.ViewModels;
-using SharpRaven;
 using System;
-using System.Collections;
 using System.Collections.Generic;
-using System.ComponentModel;
 using System.Data;
 using System.IO;
-using System.IO.Ports;
-using System.Linq;
-using System.Net.NetworkInformation;
-using System.Reflection;
 using System.Text;
-using System.Threading;
 using System.Windows;
 using System.Windows.Controls;
-using System.Windows.Controls.Primitives;
 using System.Windows.Input;
-using System.Windows.Interop;
-using System.Windows.Media;
-using System.Windows.Shapes;
-using Steema.TeeChart.WPF.Styles;
 using Steema.TeeChart.WPF.Tools;
-using System.Linq.Expressions;
 
 namespace GALRAVIO.Views
 {
@@ -746,34 +732,6 @@ namespace GALRAVIO.Views
         private double RIAxis_Mininum;
         private double RIAxis_Maximum;
 
-        // Main TCC data Structure for Charting
-        public class TCCPlotPoints
-        {
-            public long[] PixelPosition;
-            public SByte[] Temperature;
-            public double[] RIRaw;
-            public double[] RI1stCorrected;
-            public double[] RI2ndCorrected;
-            public double[] ResidualFirstOrderPercent;
-            public double[] ResidualSecondOrderPercent;
-            public double[] ResidualFirstOrderPercentAbs;
-            public double[] ResidualSecondOrderPercentAbs;
-            public SByte[] TemperatureFit1;
-            public SByte[] TemperatureFit2;
-            public double[] RIFit1;
-            public double[] RIFit2;
-            public double SlopeFitLine;
-            public double SlopeInterceptFitLine;
-            public double RSquaredFitLine;
-            public double RSquaredSecondOrder;
-            public double Coefficient1stOrder;
-            public double InterceptFitLine;
-            public double RSquaredFirstOrder;
-            public double Coefficient2ndOrderA;
-            public double Coefficient2ndOrderB;
-            public double Coefficient2ndOrderC;
-        }
-
         private TCCPlotPoints TempComp_PlotPoints;
         private TCCPlotPoints TempComp_PlotPoints_Working;
         private int TempComp_PlotPoints_LastCnt = 0;
@@ -812,7 +770,6 @@ namespace GALRAVIO.Views
         private int TCCTest_Interval;
         private uint TCCTest_Duration;
 
-        private PumpInformationViewModel _VM;
         private System.Threading.Timer mTestTimer;
         #endregion
 
@@ -828,7 +785,6 @@ namespace GALRAVIO.Views
         /// </summary>
         const int GRAPH_X_AXIS_SIZE = 2000;
         int rtGraphXAxisLenth = GRAPH_X_AXIS_SIZE;
-        double rtGraphSampleRateSeconds;
         long rtGraphSampleRateSecondsTicks;
         /// <summary>
         /// This is the default realtime graph tick period in milliseconds.
@@ -840,28 +796,15 @@ namespace GALRAVIO.Views
 
         private Steema.TeeChart.WPF.Tools.CursorTool profileCursor;
         private Steema.TeeChart.WPF.Tools.CursorTool curvesCursor;
+        private Steema.TeeChart.WPF.Tools.CursorTool tirCursor;
 
         private Steema.TeeChart.WPF.Styles.Points PointList;
         private Steema.TeeChart.WPF.Styles.Points PointListLineResidual;
         private Steema.TeeChart.WPF.Styles.Points PointListPolyResidual;
 
-        private System.Windows.Media.Brush MarkColorA;
-        private System.Windows.Media.Brush MarkColorB;
-        private System.Windows.Shapes.Polygon StartOfCycleMarkA;
-        private System.Windows.Shapes.Polygon StartOfCycleMarkB;
-        private System.Windows.Shapes.Polygon EndofCycleMarkA;
-        private System.Windows.Shapes.Polygon EndofCycleMarkB;
-        private System.Windows.Shapes.Polygon StartControlMarkA;
-        private System.Windows.Shapes.Polygon StartControlMarkB;
-        private System.Windows.Shapes.Polygon EndControlMarkA;
-        private System.Windows.Shapes.Polygon EndControlMarkB;
-
         private int RecordWriteCount;
-        private int RealtimeRecordPeriod;
         private int RecordCurvesWriteCount;
-        private int RecordCurvesPeriod;
 
-        private List<System.Windows.Shapes.Polygon> Markers;
         private Dictionary<string, System.Windows.Shapes.Polygon> MarkersA;
         private Dictionary<string, System.Windows.Shapes.Polygon> MarkersB;
         private System.Reflection.PropertyInfo[] MarkerProperties;
@@ -876,12 +819,6 @@ namespace GALRAVIO.Views
 
         public double mouseXValue;
         public double cursorXValue;
-        private bool m_bMouseDown;
-
-        private AxisZoom LeftAxis;
-        private AxisZoom RightAxis;
-        private AxisZoom CustomAxis;
-        private AxisZoom Zoom_CurrentAxis;
 
         private double TeeChart_RightAxisMaximum;
         private double TeeChart_RightAxisMinimum;
@@ -893,12 +830,8 @@ namespace GALRAVIO.Views
         public double concentrationcursorXValue;
 
         private System.DateTime prevTime;
-        private readonly System.Threading.Mutex CSVRecording_mutex;
-        private bool flip;
         private int flipCount;
-        private string[] trace_values;
         private Queue<uint>[] _stitchIndexes;
-        private string mWriteToCSVExceptionMsg;
         private int mPreviousSelection;
         private string mConcentrationUnits_SavedText;
     }
