@@ -4,13 +4,9 @@ using System.Collections.Generic;
 using System.Xml.Serialization;
 using System.ComponentModel;
 using GALRAVIO.Models;
-using SharpRaven.Logging;
 using System.Windows.Threading;
 using System.Runtime.InteropServices;
-using GALRAVIO.Utility;
-using SharpRaven.Data;
 using System.Security.Cryptography;
-using GALRAVIO.Services;
 
 namespace GALRAVIO.ViewModels
 {
@@ -574,6 +570,7 @@ namespace GALRAVIO.ViewModels
                 {AlarmTags.MPERC, "{0:F3}"},
                 {AlarmTags.CTEMP0, "{0:F2}"},
                 {AlarmTags.CTEMP1, "{0:F2}"},
+                {AlarmTags.MODULE, "{0:F0}"},
                 {AlarmTags.SHORT1, "{0:F0}"},
                 {AlarmTags.ULONG, "{0:F0}"},
                 {AlarmTags.MPRESSURE, "{0:F3}"},
