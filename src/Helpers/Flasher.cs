@@ -154,7 +154,7 @@ namespace GALRAVIO.Helpers
                     return false;
                 }
 
-                address = (ulong)(cdat << 24);
+                address = (ulong)cdat << 24;
                 checksum += cdat;
 
                 if (!GetByte(line.Substring(6, 2).ToCharArray(), out cdat))

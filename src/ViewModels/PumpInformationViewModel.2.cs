@@ -7,7 +7,6 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Input;
 using System.Windows.Threading;
-using GALRAVIO.Commands;
 using GALRAVIO.Converters;
 using GALRAVIO.Helpers;
 using GALRAVIO.Log;

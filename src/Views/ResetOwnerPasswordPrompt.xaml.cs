@@ -1,5 +1,3 @@
-using GALRAVIO.CommunicationWrapper.Service;
-using GALRAVIO.CommunicationWrapper.Service.Models;
 using System.Windows;
 using System.Windows.Controls;
 

@@ -1,6 +1,5 @@
 using System.Windows.Controls;
-using GALRAVIO.Helpers.Utility;
-using GALRAVIO.View;
+using static GALRAVIO.Helpers.Utility;
 
 namespace GALRAVIO.Views
 {

@@ -1,7 +1,7 @@
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using GALRAVIO.Helpers.Utility;
+using static GALRAVIO.Helpers.Utility;
 
 namespace GALRAVIO.Views
 {
