@@ -25,6 +25,9 @@ namespace GALRAVIO.ViewModels
             WRITE_TEST_TEMPERATURE_REZERO = 0x25,
             FLASH_SEGMENT = 0x30,
             FLASH_DATA_SERIALIZED = 0x31,
+            GET_REALTIME_STATUS = 0x40,
+            GET_SYSTEM_STATUS = 0x41,
+            GET_ALARM_LOG = 0x42,
         }
 
         /// <summary>
