@@ -57,15 +57,14 @@ namespace GALRAVIO.ViewModels
             ConcentrationItems = new ObservableCollection<ConcentrationEntry>();
             for (int i = 0; i < NUM_CONCN_ENTRIES; i++)
             {
-                ConcentrationItems.Add(new ConcentrationEntry
-                {
-                    RI = new GalravioRegister(typeof(float), "RI_" + i, "RI " + (i + 1), "1.28", CONCN_UNUSED, "1.44", "nD", 1, "{0:F6}",
+                ConcentrationItems.Add(new ConcentrationEntry(i.ToString(),
+                    new GalravioRegister(typeof(float), "RI_" + i, "RI " + (i + 1), "1.28", CONCN_UNUSED, "1.44", "nD", 1, "{0:F6}",
                         "Refractive index of this table entry", GuiType.NumericEditBox, GalravioSerialCommandCode.CONCN_TABLE,
                         GalravioSerialCommandCode.WRITE_CONCN_TABLE, "CONCN_TABLE", (UInt16)(2 * i)),
-                    Concentration = new GalravioRegister(typeof(float), "Concentration_" + i, "Concentration " + (i + 1), "-10000", CONCN_UNUSED, "10000", "", 1, "{0:F3}",
+                    new GalravioRegister(typeof(float), "Concentration_" + i, "Concentration " + (i + 1), "-10000", CONCN_UNUSED, "10000", "", 1, "{0:F3}",
                         "Concentration at the refractive index of this table entry", GuiType.NumericEditBox, GalravioSerialCommandCode.CONCN_TABLE,
                         GalravioSerialCommandCode.WRITE_CONCN_TABLE, "CONCN_TABLE", (UInt16)(2 * i + 1))
-                });
+                    ));
             }
             InitializeTempComp();
 
@@ -474,6 +473,24 @@ namespace GALRAVIO.ViewModels
                 if (rc == 0) ReadVersion();
             };
             worker.RunWorkerAsync();
+        }
+
+        /// <summary>
+        /// Sends the image over a connection of its own; the status poller keeps off the line meanwhile.
+        /// </summary>
+        private UInt16 SendFirmware(FirmwareImage image, BackgroundWorker worker)
+        {
+            var connection = CommunicationsInterface.NewConnection(mPriorityRequestQueue, mSendPumpRequest, mDataReceivedEvent);
+            try
+            {
+                if (!connection.Connected)
+                    return (UInt16)ReturnCodes.ST_RET_COMM_ERROR;
+                return image.Download(CommunicationsInterface.Unit, connection, worker, USER_KEY_VALID ? USER_KEY : (UInt16?)null);
+            }
+            finally
+            {
+                CommunicationsInterface.ClientDirectClose(connection);
+            }
         }
 
         #endregion
