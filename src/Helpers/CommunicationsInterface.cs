@@ -14,16 +14,13 @@ namespace GALRAVIO.Helpers
     /// </summary>
     public static class CommunicationsInterface
     {
-        private static COMMSIntf mUnit;
-
         /// <summary>
-        /// The unit new connections go to. Until set otherwise: the gateway at the Settings'
-        /// UnitHost and UnitPort, the unit at serial address 1 on gateway port 0, an SDLC line.
+        /// The unit new connections go to: the gateway at the Settings' UnitHost and UnitPort, the
+        /// unit at serial address 1 on gateway port 0, an SDLC line.
         /// </summary>
         public static COMMSIntf Unit
         {
-            get { return mUnit ?? (mUnit = new COMMSIntf(Settings.Default.UnitHost, Settings.Default.UnitPort, 1, 0, false)); }
-            set { mUnit = value; }
+            get { return new COMMSIntf(Settings.Default.UnitHost, Settings.Default.UnitPort, 1, 0, false); }
         }
 
         /// <summary>
@@ -32,8 +29,8 @@ namespace GALRAVIO.Helpers
         /// line. The three arguments are the view model's, and any of them may be null:
         /// </summary>
         /// <param name="priorityRequestQueue">the poller's queue of what goes before its polls: the
-        /// open connection is queued; the poller drops the closed ones at the head of the queue and
-        /// skips its polls while the queue still holds one.</param>
+        /// open connection is queued; the closed ones at its head are dropped, here and by the poller,
+        /// which skips its polls while the queue then still holds one.</param>
         /// <param name="sendPumpRequest">what the poller waits on between polls: set here, so that
         /// it sees the queue at once, and again by ClientDirectClose, so that polling goes on at
         /// once.</param>
@@ -46,6 +43,8 @@ namespace GALRAVIO.Helpers
             if (connection.Connected)
             {
                 connection.SendPumpRequest = sendPumpRequest;
+                while (priorityRequestQueue != null && priorityRequestQueue.TryPeek(out var head) && !head.Connected)
+                    priorityRequestQueue.TryDequeue(out head);
                 priorityRequestQueue?.Enqueue(connection);
                 sendPumpRequest?.Set();
             }

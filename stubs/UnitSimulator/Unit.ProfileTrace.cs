@@ -32,7 +32,7 @@ namespace UnitSimulator
                 refractiveIndex.Select(v => (ushort)(v & 0xFFFF)).ToArray(),
                 refractiveIndex.Select(v => (ushort)(v >> 16)).ToArray(),
                 Enumerable.Range(0, count).Select(i => (ushort)(i < count / 2 ? 1 : 2)).ToArray(),
-                Enumerable.Range(0, count).Select(i => (ushort)(2500 + i / 200)).ToArray()
+                Enumerable.Range(0, count).Select(i => (ushort)(2500 + i / 200 + i * 37 % 7)).ToArray()
             };
         }
 
