@@ -30,13 +30,11 @@ namespace Syncfusion.Windows.Tools.Controls
     {
         public ChartSeries(DataTable table, string xColumn, string yColumn)
         {
-            Name = yColumn;
             Points = table.Rows.Cast<DataRow>()
                 .Select(r => new KeyValuePair<double, double>(Convert.ToDouble(r[xColumn], CultureInfo.InvariantCulture), Convert.ToDouble(r[yColumn], CultureInfo.InvariantCulture)))
                 .ToList();
         }
 
-        public string Name { get; }
         public List<KeyValuePair<double, double>> Points { get; }
     }
 

@@ -74,8 +74,8 @@ namespace Steema.TeeChart.WPF
         }
 
         public Chart Chart { get; internal set; }
-        public bool Horizontal { get; internal set; }
-        public bool OtherSide { get; internal set; }
+        internal bool Horizontal { get; set; }
+        internal bool OtherSide { get; set; }
         public AxisSide AxisSide { get; set; }
 
         public bool Visible { get; set; } = true;

@@ -64,7 +64,7 @@ namespace Steema.TeeChart.WPF.Drawing
 
         public ChartBrush Brush { get; } = new ChartBrush();
         public ChartPen Pen { get; } = new ChartPen();
-        public ChartFont Font { get; set; } = new ChartFont();
+        public ChartFont Font { get; } = new ChartFont();
         public TextAlignment TextAlign { get; set; }
 
         public void Ellipse(Rect r)

@@ -67,11 +67,10 @@ namespace Steema.TeeChart.WPF
             this.chart = chart;
         }
 
-        public new Styles.Series Add(Styles.Series series)
+        public new void Add(Styles.Series series)
         {
             if (!Contains(series))
                 base.Add(series);
-            return series;
         }
 
         protected override void InsertItem(int index, Styles.Series item)
@@ -105,7 +104,7 @@ namespace Steema.TeeChart.WPF.Styles
             chart?.Series.Add(this);
         }
 
-        public Chart Chart { get; internal set; }
+        internal Chart Chart { get; set; }
         public ValueList XValues { get; } = new ValueList();
         public ValueList YValues { get; } = new ValueList();
         public int Count => YValues.Count;

@@ -66,7 +66,7 @@ namespace Steema.TeeChart.WPF
         public Legend Legend { get { return chart.Legend; } set { chart.Legend = value; } }
         public View3DOptions Aspect { get { return chart.Aspect; } set { chart.Aspect = value; } }
         public Panel Panel { get { return chart.Panel; } set { chart.Panel = value; } }
-        public Header Header { get { return chart.Header; } set { chart.Header = value; } }
+        public Header Header => chart.Header;
         public Walls Walls => chart.Walls;
         public Zoom Zoom => chart.Zoom;
         public Scroll Panning => chart.Panning;
@@ -222,15 +222,14 @@ namespace Steema.TeeChart.WPF
 
         public bool Allow { get; set; } = true;
         public ZoomDirections Direction { get; set; } = ZoomDirections.Both;
-        public bool Zoomed => saved != null;
-        public double x0 { get; private set; }
+        /// <summary>Top and bottom pixel edges of the last zoom rectangle.</summary>
         public double y0 { get; private set; }
-        public double x1 { get; private set; }
         public double y1 { get; private set; }
 
         internal void ZoomRect(Rect r)
         {
-            x0 = r.Left; y0 = r.Top; x1 = r.Right; y1 = r.Bottom;
+            y0 = r.Top;
+            y1 = r.Bottom;
             var axes = new System.Collections.Generic.List<Axis>();
             if (Direction != ZoomDirections.Vertical)
                 axes.Add(chart.Axes.Bottom);
@@ -241,7 +240,7 @@ namespace Steema.TeeChart.WPF
             foreach (Axis a in axes)
             {
                 if (a.Horizontal)
-                    a.SetMinMax(a.CalcPosPoint(x0), a.CalcPosPoint(x1));
+                    a.SetMinMax(a.CalcPosPoint(r.Left), a.CalcPosPoint(r.Right));
                 else
                     a.SetMinMax(a.CalcPosPoint(y1), a.CalcPosPoint(y0));
             }

@@ -32,7 +32,7 @@ namespace Steema.TeeChart.WPF.Tools
             Chart = chart;
         }
 
-        public Chart Chart { get; }
+        internal Chart Chart { get; }
         public bool Active { get; set; } = true;
         public CursorToolStyles Style { get; set; } = CursorToolStyles.Both;
         public bool Snap { get; set; }
@@ -86,7 +86,7 @@ namespace Steema.TeeChart.WPF.Tools
         public bool Transparent { get; set; }
         public Color Color { get; set; }
         public ChartPen Pen { get; } = new ChartPen();
-        public ChartFont Font { get; set; } = new ChartFont();
+        public ChartFont Font { get; } = new ChartFont();
         public Shadow Shadow { get; } = new Shadow();
         public LegendSymbol Symbol { get; } = new LegendSymbol();
     }
