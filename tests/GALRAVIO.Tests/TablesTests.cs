@@ -118,6 +118,18 @@ namespace GALRAVIO.Tests
             Assert.Equal("25", results[5]);
         }
 
+        [Fact]
+        public void VersionReplyGivesVersionAndModuleType()
+        {
+            byte[] reply;
+            Assert.Equal(Rc.SUCCESS, Send(Cmd.VERSION, null, out reply));
+            object packet = null;
+            Utility.ByteArrayToStructure(reply, ref packet, typeof(VERSION_INFO));
+            var version = (VERSION_INFO)packet;
+            Assert.Equal(mUnit.FirmwareVersion.Build, version.Build);
+            Assert.Equal((ushort)PumpInformationViewModel.Modules.MODULE_TYPE_INTERNAL_ICON_TYPE_1, version.ModuleType);
+        }
+
         /// <summary>An S3 record: count, 4 address bytes, data, ones' complement checksum.</summary>
         private static string S3(uint address, byte[] data, int checksumError = 0)
         {
