@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
@@ -28,6 +29,15 @@ namespace GALRAVIO.ViewModels
 
         internal RegistryKeyPair currentConnection;
 
+        /// <summary>
+        /// Connections opened for requests (CommunicationsInterface.NewConnection queues them):
+        /// the poller skips its polls while one is still open, and waits on mSendPumpRequest
+        /// between polls; mDataReceivedEvent counts the bytes of every reply.
+        /// </summary>
+        private readonly ConcurrentQueue<ClientDirectConnection> mPriorityRequestQueue = new ConcurrentQueue<ClientDirectConnection>();
+        private readonly AutoResetEvent mSendPumpRequest = new AutoResetEvent(false);
+        private readonly Action<int> mDataReceivedEvent;
+
         private readonly SynchronizationContext mUiContext;
         private Thread mPollThread;
         private volatile bool mConnectRequested;
@@ -38,11 +48,16 @@ namespace GALRAVIO.ViewModels
         public PumpInformationViewModel()
         {
             mUiContext = SynchronizationContext.Current;
+            mDataReceivedEvent = count =>
+            {
+                Interlocked.Add(ref mTotalBytesReceived, count);
+                RaisePropertyChanged(() => TotalBytesReceived);
+            };
 
             // -nogui runs the model (polling, recording) without showing the window.
             GuiShow = !Environment.GetCommandLineArgs().Any(a => a.Equals("-nogui", StringComparison.OrdinalIgnoreCase));
 
-            PumpConnectInfo = new PumpConnectionInfo();
+            PumpConnectInfo = new PumpConnection();
             PumpRTStatus = new PumpRealTimeStatus();
             SystemStatus = new SYSTEM_STATUS();
             RISensorStatus = new RI_SENSOR_STATUS();
@@ -86,7 +101,7 @@ namespace GALRAVIO.ViewModels
         /// </summary>
         public bool GuiShow { get; private set; }
 
-        public PumpConnectionInfo PumpConnectInfo { get; private set; }
+        public PumpConnection PumpConnectInfo { get; private set; }
 
         public string CommsStatusDescription
         {
@@ -190,7 +205,7 @@ namespace GALRAVIO.ViewModels
 
         private void SaveFilteredConnections(object arg)
         {
-            var connections = (List<PumpConnectionInfo>)arg;
+            var connections = (List<PumpConnection>)arg;
             var path = PickSaveFile("connections.csv");
             if (path == null)
                 return;
@@ -287,8 +302,6 @@ namespace GALRAVIO.ViewModels
                 var buf = CommunicationsInterface.ReceiveBytes(clientConnection);
                 if (buf == null)
                     return null;
-                Interlocked.Add(ref mTotalBytesReceived, buf.Length);
-                RaisePropertyChanged(() => TotalBytesReceived);
 
                 return DecodeReply(buf, out returnCode);
             }

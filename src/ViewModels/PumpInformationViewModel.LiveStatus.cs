@@ -140,6 +140,15 @@ namespace GALRAVIO.ViewModels
 
             while (mConnectRequested)
             {
+                // a request of another part holds the line: wait until it closes
+                while (mPriorityRequestQueue.TryPeek(out var head) && !head.Connected)
+                    mPriorityRequestQueue.TryDequeue(out head);
+                if (!mPriorityRequestQueue.IsEmpty)
+                {
+                    mSendPumpRequest.WaitOne(100);
+                    continue;
+                }
+
                 UInt16 returnCode;
                 if (!haveSystemStatus)
                 {
