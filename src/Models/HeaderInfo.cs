@@ -17,7 +17,7 @@ namespace GALRAVIO.Models
         private DateTime mTimeStamp;
         private string mSystemName = "";
         private string mConnectionDetails = "";
-        private string mModule_Type = "";
+        private ushort mModule_Type;
         private int mCode;
         private bool mIsReference;
         private uint mSampleInterval_ms;
@@ -38,7 +38,7 @@ namespace GALRAVIO.Models
         public DateTime TimeStamp { get { return mTimeStamp; } }
         public string SystemName { get { return mSystemName; } set { mSystemName = value; RaisePropertyChanged(() => SystemName); } }
         public string ConnectionDetails { get { return mConnectionDetails; } set { mConnectionDetails = value; RaisePropertyChanged(() => ConnectionDetails); } }
-        public string Module_Type { get { return mModule_Type; } set { mModule_Type = value; RaisePropertyChanged(() => Module_Type); } }
+        public ushort Module_Type { get { return mModule_Type; } set { mModule_Type = value; RaisePropertyChanged(() => Module_Type); } }
         public int Code { get { return mCode; } set { mCode = value; RaisePropertyChanged(() => Code); } }
         /// <summary>True when the profile is a reference cycle rather than the latest one.</summary>
         public bool IsReference { get { return mIsReference; } set { mIsReference = value; RaisePropertyChanged(() => IsReference); } }
@@ -87,7 +87,7 @@ namespace GALRAVIO.Models
             mTimeStamp = default(DateTime);
             mSystemName = "";
             mConnectionDetails = "";
-            mModule_Type = "";
+            mModule_Type = 0;
             mCode = 0;
             mIsReference = false;
             mSampleInterval_ms = 0;

@@ -111,12 +111,11 @@ namespace GALRAVIO.ViewModels
                                     {
                                         DataTable dt = new DataTable(tracename.Replace(" Low Byte", "").Trim());
                                         DataColumn col0 =
-                                            new DataColumn(ProfileDataSetA.Tables.Count == 0 ? "TIME [s]" : "");
+                                            new DataColumn("Time(sec)", typeof(double));
                                         DataColumn col1 = new DataColumn(
-                                            tracename.Replace(" Low Byte", "").Trim());
+                                            tracename.Replace(" Low Byte", "").Trim(), typeof(double));
                                         dt.Columns.Add(col0);
                                         dt.Columns.Add(col1);
-                                        dt.PrimaryKey = new DataColumn[] {col0};
                                         ProfileDataSetA.Tables.Add(dt);
                                     }
                                 }
@@ -649,14 +648,12 @@ namespace GALRAVIO.ViewModels
                         done = false;
 
                         //update progress bar
-                        worker.ReportProgress((int)Math.Ceiling(++num_traces_loaded / 6.0 * 100));
+                        // 100 only once the four-byte traces below are combined
+                        worker.ReportProgress((int)Math.Ceiling(++num_traces_loaded / 7.0 * 100));
                     }
                 foreach (Traces trace in TracesDict.Keys)
                 {
                     var units = TracesUnitsDict[trace];
-
-                    if (units == "CONC_UNIT")
-                        units = ConcentrationUnits;
 
                     tracename = string.Format("{0} ({1})", TracesDict[trace],
                         units);
@@ -708,6 +705,7 @@ namespace GALRAVIO.ViewModels
                         }
                     }
                 }
+                if (e.Result == null) worker.ReportProgress(100);
                 }
                 else
                 {
@@ -738,7 +736,7 @@ namespace GALRAVIO.ViewModels
                                     var filteredTable = tbl.AsEnumerable()
                                         .Where(row => row.Field<double>(0) != 0 || row.Field<double>(0) == minTime)
                                         .CopyToDataTable();
-                                    Data.GraphSeriesA.Add(filteredTable.TableName, new ChartSeries(filteredTable, "TIME [s]", filteredTable.TableName));
+                                    Data.GraphSeriesA.Add(filteredTable.TableName, new ChartSeries(filteredTable, "Time(sec)", filteredTable.TableName));
                                 });
                                 ProfileA.DeserializedChartData = Data.GraphSeriesA;
                                 Mediator.NotifyColleagues("ProfileAdd", ProfileA);
@@ -754,6 +752,7 @@ namespace GALRAVIO.ViewModels
                             ProfileCanLoadA = true;
                             DC_LatestCycleLoaded = null;
                             DC_LatestReferenceCycleLoaded = null;
+                            Mediator.NotifyColleagues("ProfileLoadLatestA", ProfileDataSetA);
                             break;
                         case "B":
 
@@ -768,6 +767,7 @@ namespace GALRAVIO.ViewModels
                             ProfileShownB = true;
                             ProfileButtonsEnabledB = true;
                             ProfileCanLoadB = true;
+                            Mediator.NotifyColleagues("ProfileLoadLatestB", ProfileDataSetB);
                             break;
                     }
                 }

@@ -28,6 +28,7 @@ namespace GALRAVIO.ViewModels
             GET_REALTIME_STATUS = 0x40,
             GET_SYSTEM_STATUS = 0x41,
             GET_ALARM_LOG = 0x42,
+            GET_CURVES = 0x60,
             CONCN_TABLE = 0x80,
             WRITE_CONCN_TABLE = 0x81,
             RITEMPCOMP = 0x82,
