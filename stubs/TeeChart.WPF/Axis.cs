@@ -123,6 +123,8 @@ namespace Steema.TeeChart.WPF
         public Axis OppositeAxis { get; set; }
         public ValueRange RangeDef { get; set; }
         public bool TitleRotated { get; set; }
+        /// <summary>Raised by a drawing chart for each label of the axis; this stand-in draws no labels.</summary>
+        public event EventHandler<GetAxisDrawLabelEventArgs> GetAxisDrawLabel;
 
         /// <summary>Offset of the axis from its side of the plot rectangle, towards the plot.</summary>
         public double RelativePosition { get; set; }
