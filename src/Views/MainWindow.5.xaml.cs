@@ -202,7 +202,15 @@ namespace GALRAVIO.Views
             string fileToOpen = (string)arg;
             try
             {
-                // Profile B files are always read directly, with no hash verification.
+                // Profile B files are checked as profile A's are: an invalid hash is rejected, and
+                // the hash line of a valid one is left out of the data.
+                Utility.FileCheck importResult = Utility.VerifyImportFile(fileToOpen);
+                if (importResult == Utility.FileCheck.HASH_INVALID)
+                {
+                    Mediator.NotifyColleagues("ShowFileImportError", fileToOpen);
+                    return;
+                }
+                List<string> fileToImport = File.ReadAllLines(fileToOpen).Where(line => !string.IsNullOrEmpty(line)).ToList();
                 foreach (string tracename in ((PumpInformationViewModel)this.DataContext).ProfileB.Tracenames)
                 {
                     // Need to figure out which header we are trying to import so we know which series we are populating.
@@ -238,7 +246,14 @@ namespace GALRAVIO.Views
                         // For example, series 4 reads column 1, because column 0 is time.
                         s.Fields.Add(index - 3, tracename);     // Offset by 3 to make index start at 1;
                         s.Series = this.ProfilingTeeChart.Series[index];
-                        s.LoadFromFile(fileToOpen);
+                        if (importResult == Utility.FileCheck.HASH_VALID)
+                        {
+                            s.LoadFromStrings(fileToImport.Take(fileToImport.Count() - 1).ToArray());
+                        }
+                        else
+                        {
+                            s.LoadFromFile(fileToOpen);
+                        }
 
                         this.ProfilingTeeChart.Series[index].Clear();    // Clean first we need to erase the previous series;
                         this.ProfilingTeeChart.Series[index].XValues.DataMember = "X";

@@ -84,6 +84,7 @@ namespace GALRAVIO.Views
 			ProfilingTeeChart.Walls.Left.Pen.Visible = false;
 			ProfilingTeeChart.Walls.Left.Size = 5;
 			ProfilingTeeChart.GetAxisLabel += new GetAxisLabelEventHandler(ProfilingTeeChart_GetAxisLabel);
+			ProfilingTeeChart.Axes.Bottom.GetAxisDrawLabel += Bottom_GetAxisDrawLabel;
 			ProfilingTeeChart.MouseMove += new System.Windows.Input.MouseEventHandler(ProfilingTeeChart_MouseMove);
 			ProfilingTeeChart.MouseRightButtonDown += new MouseButtonEventHandler(ProfilingTeeChart_MouseRightButtonDown);
 			//profiling cursor
