@@ -268,6 +268,7 @@ namespace GALRAVIO.ViewModels
             ReadRegisters(RegistersOf(GalravioSerialCommandCode.WRITE_CONCN_TABLE));
         }
 
+        // The row commands take the row's TableIndex as their parameter.
         private ConcentrationEntry ConcnRow(object param)
         {
             return ConcentrationItems[int.Parse(param.ToString())];
@@ -336,11 +337,13 @@ namespace GALRAVIO.ViewModels
                 dataSet.Tables.Add(table);
             }
 
-            var points = ConcentrationItems.Select(c => new[]
+            // A value typed in that does not parse counts as unused (it would throw here).
+            Func<GalravioRegister, double> value = r =>
             {
-                double.Parse(c.RI.PumpRegisterValue, NumberStyles.Any, Utility.CurrentCultureInfo),
-                double.Parse(c.Concentration.PumpRegisterValue, NumberStyles.Any, Utility.CurrentCultureInfo)
-            }).ToList();
+                double d;
+                return double.TryParse(r.PumpRegisterValue, NumberStyles.Any, Utility.CurrentCultureInfo, out d) ? d : 65535;
+            };
+            var points = ConcentrationItems.Select(c => new[] { value(c.RI), value(c.Concentration) }).ToList();
             foreach (var p in points)
                 dataSet.Tables["concnRI"].Rows.Add(p[0], p[1]);
             foreach (var p in points.Where(p => p[0] != 65535 && p[1] != 65535).OrderBy(p => p[0]))

@@ -20,11 +20,13 @@ namespace UnitSimulator
         private List<byte> mSegment;
         private DateTime mBurnUntil;
 
-        /// <summary>Data: the segment's start address (4 bytes).</summary>
+        /// <summary>Data: the segment's start address (4 bytes); refused as busy while burning.</summary>
         [Handles(PumpInformationViewModel.GalravioSerialCommandCode.FLASH_SEGMENT)]
         private ushort FlashSegment(byte[] data, out byte[] reply)
         {
             reply = new byte[0];
+            if (DateTime.Now < mBurnUntil)
+                return FlashBurning;
             var address = BitConverter.ToUInt32(data, 0);
             if (address < FlashStart || address >= FlashEnd)
                 return (ushort)PumpInformationViewModel.ReturnCodes.ST_RET_FIRMWARE_ILLEGAL_ADDRESS;

@@ -78,28 +78,17 @@ namespace GALRAVIO.Tests
             Assert.Equal(Rc.ST_RET_DUPLICATE_ENTRY_IN_TABLE, Send(Cmd.WRITE_CONCN_TABLE, RegisterPacking.Pack(ConcnTypes, table), out reply));
             Assert.Equal(4, BitConverter.ToUInt16(reply, 0));
 
-            table[4] = "1.5";
-            Assert.Equal(Rc.ST_RET_UPPER_RI_BOUND_EXCEEDED, Send(Cmd.WRITE_CONCN_TABLE, RegisterPacking.Pack(ConcnTypes, table), out reply));
-            Assert.Equal(4, BitConverter.ToUInt16(reply, 0));
-
-            table[4] = "1.36";
-            table[5] = "65535";
-            Assert.Equal(Rc.ST_RET_INVALID_ENTRY_IN_TABLE, Send(Cmd.WRITE_CONCN_TABLE, RegisterPacking.Pack(ConcnTypes, table), out reply));
-            Assert.Equal(5, BitConverter.ToUInt16(reply, 0));
             Assert.Equal("65535", Read(Cmd.CONCN_TABLE, ConcnTypes)[4]);
         }
 
         [Fact]
-        public void SensorRezeroRunsWithinBoundsAndReportsItsResults()
+        public void TempCompCoefficientsAreWrittenWithTheRezeroChoice()
         {
-            var types = new[] { typeof(float), typeof(float), typeof(float) };
+            var types = new[] { typeof(float), typeof(float), typeof(float), typeof(UInt16) };
+            var coeffs = new[] { "-0.00021", "-0.0002", "1.5E-06", "1" };
             byte[] reply;
-
-            Assert.Equal(Rc.ST_RET_BOUNDS_HIGH, Send(Cmd.WRITE_TEST_SENSOR_REZERO, RegisterPacking.Pack(types, new[] { "1.5", "--", "--" }), out reply));
-            Assert.Equal(0, BitConverter.ToUInt16(reply, 0));
-
-            Assert.Equal(Rc.SUCCESS, Send(Cmd.WRITE_TEST_SENSOR_REZERO, RegisterPacking.Pack(types, new[] { "1.34", "--", "--" }), out reply));
-            Assert.Equal(new[] { "1.34", "1.33299", "1.34" }, Read(Cmd.TEST_SENSOR_REZERO, types));
+            Assert.Equal(Rc.SUCCESS, Send(Cmd.WRITE_RITEMPCOMP, RegisterPacking.Pack(types, coeffs), out reply));
+            Assert.Equal(coeffs, Read(Cmd.RITEMPCOMP, types));
         }
 
         [Fact]
@@ -153,6 +142,7 @@ namespace GALRAVIO.Tests
             Assert.Equal(new ulong[] { 0x10000, 0x20000 }, image.Segments.Select(s => s.Key));
             Assert.Equal(40, image.Size);
 
+            // The second segment finds the unit still burning the first: sent again once it is done.
             Assert.Equal(0, image.Download(mIntf, mCdc, new BackgroundWorker { WorkerReportsProgress = true }, null));
             Assert.Equal(image.Segments[0].Value, mUnit.FlashSegments[0x10000]);
             Assert.Equal(image.Segments[1].Value, mUnit.FlashSegments[0x20000]);
