@@ -50,7 +50,8 @@ namespace GALRAVIO.ViewModels
 
         /// <summary>
         /// Builds the concentration table and temperature compensation registers, the commands of
-        /// these pages, and the answers to the register controls' messages.
+        /// these pages, and the answers to the register controls' messages. The constructor calls it
+        /// once PumpConnectInfo exists (the call belongs in PumpInformationViewModel.Live.cs).
         /// </summary>
         internal void InitializeTables()
         {
@@ -80,6 +81,9 @@ namespace GALRAVIO.ViewModels
             RunDiagTestCommand = new DelegateCommand(p => RunDiagTest(ToDiagTest(p)), null);
             ReadVersionCommand = new DelegateCommand(p => ReadVersion(), null);
             DownloadFirmwareCommand = new DelegateCommand(p => DownloadFirmware(), p => !DownloadingFirmware);
+
+            // mFwVerInfo (the module type profiles record) is read each time the unit connects.
+            PumpConnectInfo.PropertyChanged += (s, e) => { if (PumpConnectInfo.Connected) ReadVersion(); };
 
             Mediator.Register("RegisterValueChanged", arg =>
             {
