@@ -78,6 +78,7 @@ namespace GALRAVIO.ViewModels
             DisconnectCommand = new DelegateCommand(p => Disconnect(), p => mConnectRequested);
             ClearConnectionsSearchStringCommand = new DelegateCommand(p => ConnectionSearchString = string.Empty, null);
             InitializeLiveCommands();
+            InitializeTables();
 
             MenuOptions = new ObservableCollection<MenuOption>(Connections.Select(c => new MenuOption
             {

@@ -51,7 +51,7 @@ namespace GALRAVIO.ViewModels
         /// <summary>
         /// Builds the concentration table and temperature compensation registers, the commands of
         /// these pages, and the answers to the register controls' messages. The constructor calls it
-        /// once PumpConnectInfo exists (the call belongs in PumpInformationViewModel.Live.cs).
+        /// once PumpConnectInfo exists.
         /// </summary>
         internal void InitializeTables()
         {
