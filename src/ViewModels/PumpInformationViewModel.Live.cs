@@ -303,7 +303,7 @@ namespace GALRAVIO.ViewModels
                 if (buf == null)
                     return null;
 
-                return DecodeReply(buf, out returnCode);
+                return Replies.DecodeReply(buf, out returnCode);
             }
             catch (Exception ex)
             {
@@ -314,26 +314,6 @@ namespace GALRAVIO.ViewModels
             {
                 CommunicationsInterface.ClientDirectClose(clientConnection);
             }
-        }
-
-        /// <summary>
-        /// Splits a reply frame: returnCode from the network header, and the data after both
-        /// headers (empty when the unit returned an error without data).
-        /// </summary>
-        internal static byte[] DecodeReply(byte[] buf, out UInt16 returnCode)
-        {
-            object packet = null;
-            int offset = Utility.ByteArrayToStructure(buf, ref packet, typeof(NetworkReplyHeader));
-            returnCode = ((NetworkReplyHeader)packet).ReturnCode;
-
-            if (buf.Length < offset + System.Runtime.InteropServices.Marshal.SizeOf(typeof(SerialReplyMessageHeader)))
-                return new byte[0];
-
-            offset += Utility.ByteArrayToStructure(buf, ref packet, offset, typeof(SerialReplyMessageHeader));
-            var size = Math.Min(((SerialReplyMessageHeader)packet).DataSize, buf.Length - offset);
-            var data = new byte[size];
-            Array.Copy(buf, offset, data, 0, size);
-            return data;
         }
 
         /// <summary>

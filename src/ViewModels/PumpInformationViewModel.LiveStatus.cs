@@ -206,7 +206,7 @@ namespace GALRAVIO.ViewModels
             Utility.ByteArrayToStructure(reply, ref packet, offset, typeof(RI_SENSOR_STATUS));
             var sensor = (RI_SENSOR_STATUS)packet;
 
-            ApplyRealTimeStatus(rt, PumpRTStatus);
+            Replies.ApplyRealTimeStatus(rt, PumpRTStatus);
             RISensorStatus = sensor;
 
             if (rt.SampleIndex != mLastSampleIndex)
@@ -262,7 +262,7 @@ namespace GALRAVIO.ViewModels
                 return;
 
             mLastAlarmRecord = PumpRTStatus.NewestRecordNum;
-            var entries = DecodeAlarmLog(data);
+            var entries = Replies.DecodeAlarmLog(data);
             OnUiThread(() =>
             {
                 AlarmsCollection.Clear();

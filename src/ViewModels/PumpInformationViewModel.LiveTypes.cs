@@ -119,64 +119,90 @@ namespace GALRAVIO.ViewModels
         }
 
         /// <summary>
-        /// Decodes the data of a GET_ALARM_LOG reply into log entries, in the unit's order.
+        /// Reply decoding of the live parts, apart from the view model so that it runs without WPF.
         /// </summary>
-        internal static List<LOG_ENTRY> DecodeAlarmLog(byte[] data)
+        internal static class Replies
         {
-            var entries = new List<LOG_ENTRY>();
-            int size = Marshal.SizeOf(typeof(LOG_RECORD));
-            object packet = null;
-
-            for (int offset = 0; data != null && offset + size <= data.Length; offset += size)
+            /// <summary>
+            /// Splits a reply frame: returnCode from the network header, and the data after both
+            /// headers (empty when the unit returned an error without data).
+            /// </summary>
+            internal static byte[] DecodeReply(byte[] buf, out UInt16 returnCode)
             {
-                Utility.ByteArrayToStructure(data, ref packet, offset, typeof(LOG_RECORD));
-                var record = (LOG_RECORD)packet;
-                entries.Add(new LOG_ENTRY
-                {
-                    EntryHeader = new LOG_ENTRY_HEADER
-                    {
-                        RecordNumber = record.RecordNumber,
-                        CycleNumber = record.CycleNumber,
-                        TimeStamp = record.TimeStamp,
-                        RecordType = record.RecordType
-                    },
-                    EntryData = new LOG_ENTRY_DATA
-                    {
-                        AlarmNumber = record.AlarmNumber,
-                        AlarmSeverity = record.AlarmSeverity,
-                        Code = record.Code,
-                        Data = record.Data
-                    },
-                    Note = Encoding.ASCII.GetString(record.Note).TrimEnd('\0')
-                });
-            }
-            return entries;
-        }
+                object packet = null;
+                int offset = Utility.ByteArrayToStructure(buf, ref packet, typeof(NetworkReplyHeader));
+                returnCode = ((NetworkReplyHeader)packet).ReturnCode;
 
-        /// <summary>
-        /// Copies the counters of a GET_REALTIME_STATUS reply into the live status, whose setters
-        /// keep the error and warning flags.
-        /// </summary>
-        internal static void ApplyRealTimeStatus(RT_STATUS rt, Models.PumpRealTimeStatus status)
-        {
-            status.Status = rt.Status;
-            status.Indicators = rt.Indicators;
-            status.LastDispenseCycle = rt.LastDispenseCycle;
-            status.LastRecipeNum = rt.LastRecipeNum;
-            status.LastDispenseVol_uL = rt.LastDispenseVol_uL;
-            status.LastDispenseConfirmation_per = rt.LastDispenseConfirmation_per;
-            status.TotalCycleCounts = rt.TotalCycleCounts;
-            status.ResettableCycleCounts = rt.ResettableCycleCounts;
-            status.LastClearedRecord = rt.LastClearedRecord;
-            status.CriticalErrors = rt.CriticalErrors;
-            status.Errors = rt.Errors;
-            status.Warnings = rt.Warnings;
-            status.Infos = rt.Infos;
-            status.TotalAlarms = rt.TotalAlarms;
-            status.LastClearedAlarmNum = rt.LastClearedAlarmNum;
-            status.NewestAlarmNum = rt.NewestAlarmNum;
-            status.NewestRecordNum = rt.NewestRecordNum;
-            status.ProfileCycle = rt.ProfileCycle;
+                if (buf.Length < offset + Marshal.SizeOf(typeof(SerialReplyMessageHeader)))
+                    return new byte[0];
+
+                offset += Utility.ByteArrayToStructure(buf, ref packet, offset, typeof(SerialReplyMessageHeader));
+                var size = Math.Min(((SerialReplyMessageHeader)packet).DataSize, buf.Length - offset);
+                var data = new byte[size];
+                Array.Copy(buf, offset, data, 0, size);
+                return data;
+            }
+
+            /// <summary>
+            /// Decodes the data of a GET_ALARM_LOG reply into log entries, in the unit's order.
+            /// </summary>
+            internal static List<LOG_ENTRY> DecodeAlarmLog(byte[] data)
+            {
+                var entries = new List<LOG_ENTRY>();
+                int size = Marshal.SizeOf(typeof(LOG_RECORD));
+                object packet = null;
+
+                for (int offset = 0; data != null && offset + size <= data.Length; offset += size)
+                {
+                    Utility.ByteArrayToStructure(data, ref packet, offset, typeof(LOG_RECORD));
+                    var record = (LOG_RECORD)packet;
+                    entries.Add(new LOG_ENTRY
+                    {
+                        EntryHeader = new LOG_ENTRY_HEADER
+                        {
+                            RecordNumber = record.RecordNumber,
+                            CycleNumber = record.CycleNumber,
+                            TimeStamp = record.TimeStamp,
+                            RecordType = record.RecordType
+                        },
+                        EntryData = new LOG_ENTRY_DATA
+                        {
+                            AlarmNumber = record.AlarmNumber,
+                            AlarmSeverity = record.AlarmSeverity,
+                            Code = record.Code,
+                            Data = record.Data
+                        },
+                        Note = Encoding.ASCII.GetString(record.Note).TrimEnd('\0')
+                    });
+                }
+                return entries;
+            }
+
+            /// <summary>
+            /// Copies the counters of a GET_REALTIME_STATUS reply into the live status, whose setters
+            /// keep the error and warning flags.
+            /// </summary>
+            internal static void ApplyRealTimeStatus(RT_STATUS rt, Models.PumpRealTimeStatus status)
+            {
+                status.Status = rt.Status;
+                status.Indicators = rt.Indicators;
+                status.LastDispenseCycle = rt.LastDispenseCycle;
+                status.LastRecipeNum = rt.LastRecipeNum;
+                status.LastDispenseVol_uL = rt.LastDispenseVol_uL;
+                status.LastDispenseConfirmation_per = rt.LastDispenseConfirmation_per;
+                status.TotalCycleCounts = rt.TotalCycleCounts;
+                status.ResettableCycleCounts = rt.ResettableCycleCounts;
+                status.LastClearedRecord = rt.LastClearedRecord;
+                status.CriticalErrors = rt.CriticalErrors;
+                status.Errors = rt.Errors;
+                status.Warnings = rt.Warnings;
+                status.Infos = rt.Infos;
+                status.TotalAlarms = rt.TotalAlarms;
+                status.LastClearedAlarmNum = rt.LastClearedAlarmNum;
+                status.NewestAlarmNum = rt.NewestAlarmNum;
+                status.NewestRecordNum = rt.NewestRecordNum;
+                status.ProfileCycle = rt.ProfileCycle;
+            }
         }
 
         /// <summary>
