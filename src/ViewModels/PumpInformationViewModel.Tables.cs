@@ -50,7 +50,8 @@ namespace GALRAVIO.ViewModels
 
         /// <summary>
         /// Builds the concentration table and temperature compensation registers, the commands of
-        /// these pages, and the answers to the register controls' messages.
+        /// these pages, and the answers to the register controls' messages. The constructor calls it
+        /// once PumpConnectInfo exists.
         /// </summary>
         internal void InitializeTables()
         {
@@ -80,6 +81,9 @@ namespace GALRAVIO.ViewModels
             RunDiagTestCommand = new DelegateCommand(p => RunDiagTest(ToDiagTest(p)), null);
             ReadVersionCommand = new DelegateCommand(p => ReadVersion(), null);
             DownloadFirmwareCommand = new DelegateCommand(p => DownloadFirmware(), p => !DownloadingFirmware);
+
+            // mFwVerInfo (the module type profiles record) is read each time the unit connects.
+            PumpConnectInfo.PropertyChanged += (s, e) => { if (PumpConnectInfo.Connected) ReadVersion(); };
 
             Mediator.Register("RegisterValueChanged", arg =>
             {
@@ -268,6 +272,7 @@ namespace GALRAVIO.ViewModels
             ReadRegisters(RegistersOf(GalravioSerialCommandCode.WRITE_CONCN_TABLE));
         }
 
+        // The row commands take the row's TableIndex as their parameter.
         private ConcentrationEntry ConcnRow(object param)
         {
             return ConcentrationItems[int.Parse(param.ToString())];
@@ -336,11 +341,13 @@ namespace GALRAVIO.ViewModels
                 dataSet.Tables.Add(table);
             }
 
-            var points = ConcentrationItems.Select(c => new[]
+            // A value typed in that does not parse counts as unused (it would throw here).
+            Func<GalravioRegister, double> value = r =>
             {
-                double.Parse(c.RI.PumpRegisterValue, NumberStyles.Any, Utility.CurrentCultureInfo),
-                double.Parse(c.Concentration.PumpRegisterValue, NumberStyles.Any, Utility.CurrentCultureInfo)
-            }).ToList();
+                double d;
+                return double.TryParse(r.PumpRegisterValue, NumberStyles.Any, Utility.CurrentCultureInfo, out d) ? d : 65535;
+            };
+            var points = ConcentrationItems.Select(c => new[] { value(c.RI), value(c.Concentration) }).ToList();
             foreach (var p in points)
                 dataSet.Tables["concnRI"].Rows.Add(p[0], p[1]);
             foreach (var p in points.Where(p => p[0] != 65535 && p[1] != 65535).OrderBy(p => p[0]))
