@@ -272,7 +272,8 @@ namespace GALRAVIO.ViewModels
                 RememberConnection(currentConnection);
                 CommsStatusDescription = "Connected to " + currentConnection.Name;
             }
-            CommandManager.InvalidateRequerySuggested();
+            // the poller calls this off the UI thread, whose CommandManager the buttons listen to
+            OnUiThread(CommandManager.InvalidateRequerySuggested);
         }
 
         #endregion

@@ -68,8 +68,9 @@ namespace UnitSimulator
         }
 
         /// <summary>
-        /// RT_STATUS then RI_SENSOR_STATUS: the RI and fluid temperature swing around what the sensor
-        /// reads, the concentration follows the table's first two rows; profiling at a cycle's start.
+        /// RT_STATUS then RI_SENSOR_STATUS: over each cycle the RI rises and falls from what the sensor
+        /// reads and the fluid temperature swings around its reading; the concentration follows the
+        /// table's first two rows; the status is profiling at a cycle's start.
         /// </summary>
         [Handles(VM.GalravioSerialCommandCode.GET_REALTIME_STATUS)]
         private ushort RealTimeStatus(byte[] data, out byte[] reply)
@@ -77,7 +78,7 @@ namespace UnitSimulator
             var sample = Sample;
             var cycle = AdvanceLog();
             var phase = Math.Sin(2 * Math.PI * sample / SamplesPerCycle);
-            var ri = SensorRI + (float)(0.0005 * phase);
+            var ri = SensorRI + (float)(0.005 * (1 + phase));
             var rt = new VM.RT_STATUS
             {
                 Status = (short)(sample % SamplesPerCycle < SamplesPerCycle / 10

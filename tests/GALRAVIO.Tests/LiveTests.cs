@@ -63,8 +63,8 @@ namespace GALRAVIO.Tests
 
             Assert.Equal(3u, status.NewestRecordNum);
             Assert.Equal(1, status.Warnings);
-            Assert.InRange(sensor.RefractiveIndex_Cal, 1.3325f, 1.3335f);
-            Assert.InRange(sensor.Concentration_Cal, -0.5f, 0.5f);
+            Assert.InRange(sensor.RefractiveIndex_Cal, 1.3329f, 1.3431f);
+            Assert.InRange(sensor.Concentration_Cal, -0.1f, 6f);
 
             mUnit.LiveStarted -= TimeSpan.FromSeconds(25);
             Utility.ByteArrayToStructure(Send(VM.GalravioSerialCommandCode.GET_REALTIME_STATUS, null, out rc), ref packet, typeof(VM.RT_STATUS));
