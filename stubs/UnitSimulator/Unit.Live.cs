@@ -21,15 +21,19 @@ namespace UnitSimulator
         /// <summary>The alarm log, newest record first.</summary>
         public readonly List<VM.LOG_RECORD> AlarmLog = new List<VM.LOG_RECORD>();
         private readonly ushort[] mSeverityCounts = new ushort[5];
-        private uint mRecords;
+        private uint mRecords, mAlarms;
 
-        /// <summary>The alarms logged in turn: severity, code, data word of its $TAG.</summary>
+        /// <summary>
+        /// The records logged in turn: severity, alarm code, data word of its $TAG; code 0 is a system
+        /// info record (type 3, shown by its note), which takes no alarm number.
+        /// </summary>
         private static readonly Tuple<byte, VM.Alarms, uint>[] LiveAlarms =
         {
             Tuple.Create((byte)1, VM.Alarms.ST_ALARM_SOFTWARE_RESET, 0u),
             Tuple.Create((byte)1, VM.Alarms.ST_ALARM_NEW_MODULE, (uint)VM.Modules.MODULE_TYPE_INTERNAL_ICON_TYPE_1),
             Tuple.Create((byte)2, VM.Alarms.ST_ALARM_UPPER_TEMPERATURE_SPECIFICATION_RESUMED, 4520u),
             Tuple.Create((byte)3, VM.Alarms.ST_ALARM_MODULE_SYNCS, 3u),
+            Tuple.Create((byte)0, (VM.Alarms)0, 0u),
         };
 
         private uint Sample
@@ -45,12 +49,15 @@ namespace UnitSimulator
             {
                 var alarm = LiveAlarms[mRecords % LiveAlarms.Length];
                 mRecords++;
+                var info = alarm.Item2 == 0;
+                if (!info)
+                    mAlarms++;
                 mSeverityCounts[alarm.Item1]++;
                 var note = Encoding.ASCII.GetBytes("cycle " + cycle);
                 Array.Resize(ref note, VM.LOG_RECORD.NoteSize);
                 AlarmLog.Insert(0, new VM.LOG_RECORD
                 {
-                    RecordNumber = mRecords, AlarmNumber = mRecords, CycleNumber = cycle, RecordType = 1,
+                    RecordNumber = mRecords, AlarmNumber = mAlarms, CycleNumber = cycle, RecordType = (byte)(info ? 3 : 1),
                     TimeStamp = (uint)(DateTime.UtcNow - new DateTime(1970, 1, 1)).TotalSeconds,
                     AlarmSeverity = alarm.Item1, Code = (ushort)alarm.Item2, Data = alarm.Item3, Note = note
                 });
@@ -85,8 +92,8 @@ namespace UnitSimulator
                     ? VM.StatusCodes.ST_STATUS_START_PROFILING : VM.StatusCodes.ST_STATUS_READY),
                 TotalCycleCounts = cycle, ResettableCycleCounts = cycle,
                 CriticalErrors = mSeverityCounts[4], Errors = mSeverityCounts[3], Warnings = mSeverityCounts[2],
-                Infos = mSeverityCounts[1], TotalAlarms = (ushort)mRecords,
-                NewestAlarmNum = mRecords, NewestRecordNum = mRecords,
+                Infos = mSeverityCounts[1], TotalAlarms = (ushort)mAlarms,
+                NewestAlarmNum = mAlarms, NewestRecordNum = mRecords,
                 ProfileCycle = ProfileCycle, SampleIndex = sample
             };
             var sensor = new VM.RI_SENSOR_STATUS

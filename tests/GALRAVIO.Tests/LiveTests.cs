@@ -86,6 +86,9 @@ namespace GALRAVIO.Tests
             mUnit.LiveStarted -= TimeSpan.FromSeconds(100);
             entries = VM.Replies.DecodeAlarmLog(AlarmLog(2, out rc));
             Assert.Equal(new uint[] { 11, 10, 9, 8, 7, 6 }, entries.Select(e => e.EntryHeader.RecordNumber));
+            // record 10 is a system info record: it takes no alarm number
+            Assert.Equal(new uint[] { 9, 8, 8, 7, 6, 5 }, entries.Select(e => e.EntryData.AlarmNumber));
+            Assert.Equal(3, entries[1].EntryHeader.RecordType);
         }
 
         [Fact]
