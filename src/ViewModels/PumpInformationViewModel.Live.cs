@@ -67,7 +67,6 @@ namespace GALRAVIO.ViewModels
             RealTimeTraces = TracesProfileNumDict.OrderBy(t => t.Value)
                 .Select(t => new RealTimeTrace { TraceName = string.Format("{0} ({1})", TracesDict[t.Key], TracesUnitsDict[t.Key]) })
                 .ToList();
-            RTTraces = new ObservableCollection<RealTimeTrace>(RealTimeTraces);
             VertFormat = "0." + new string('0', int.Parse(TracesDisplayFormatsDict[Traces.ST_TRACE_REFRACTIVE_INDEX_LOW].Trim('{', '}').Split('F')[1]));
 
             Connections = new ObservableCollection<PumpConnection>();

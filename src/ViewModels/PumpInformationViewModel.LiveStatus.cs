@@ -82,8 +82,6 @@ namespace GALRAVIO.ViewModels
 
         public List<RealTimeTrace> RealTimeTraces { get; private set; }
 
-        public ObservableCollection<RealTimeTrace> RTTraces { get; private set; }
-
         public double Vertical_min
         {
             get { return TracesAxisMinDict[Traces.ST_TRACE_REFRACTIVE_INDEX_LOW]; }

@@ -5,6 +5,8 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
+using System.Windows;
+using System.Windows.Markup;
 using System.Windows.Media;
 using Steema.TeeChart.WPF.Drawing;
 using Steema.TeeChart.WPF.Styles;
@@ -57,9 +59,15 @@ namespace Steema.TeeChart.WPF
         }
     }
 
-    public class Axis
+    /// <summary>
+    /// Minimum and Maximum take bindings against the DataContext the TChart hands on. Built
+    /// whole before it joins an AxisList, which places it by its AxisSide.
+    /// </summary>
+    [UsableDuringInitialization(false)]
+    public class Axis : FrameworkContentElement
     {
-        private double minimum, maximum;
+        public static readonly DependencyProperty MinimumProperty = DependencyProperty.Register(nameof(Minimum), typeof(double), typeof(Axis));
+        public static readonly DependencyProperty MaximumProperty = DependencyProperty.Register(nameof(Maximum), typeof(double), typeof(Axis));
 
         public Axis()
         {
@@ -85,23 +93,23 @@ namespace Steema.TeeChart.WPF
         /// <summary>With Automatic set, the smallest value of the axis's visible series (while it has any).</summary>
         public double Minimum
         {
-            get { return Automatic && HasData ? SeriesValues.Min() : minimum; }
-            set { minimum = value; }
+            get { return Automatic && HasData ? SeriesValues.Min() : (double)GetValue(MinimumProperty); }
+            set { SetValue(MinimumProperty, value); }
         }
 
         /// <summary>With Automatic set, the largest value of the axis's visible series (while it has any).</summary>
         public double Maximum
         {
-            get { return Automatic && HasData ? SeriesValues.Max() : maximum; }
-            set { maximum = value; }
+            get { return Automatic && HasData ? SeriesValues.Max() : (double)GetValue(MaximumProperty); }
+            set { SetValue(MaximumProperty, value); }
         }
 
         /// <summary>Fixes the range, in either order of the two values.</summary>
         public void SetMinMax(double min, double max)
         {
             Automatic = false;
-            minimum = Math.Min(min, max);
-            maximum = Math.Max(min, max);
+            Minimum = Math.Min(min, max);
+            Maximum = Math.Max(min, max);
         }
 
         public double MinXValue => XValuesOfSeries.DefaultIfEmpty().Min();
@@ -207,8 +215,11 @@ namespace Steema.TeeChart.WPF
                 .Where(v => !double.IsNaN(v)).DefaultIfEmpty();
     }
 
-    public class AxisLabels
+    /// <summary>Format takes a binding against the DataContext the TChart hands on.</summary>
+    public class AxisLabels : FrameworkContentElement
     {
+        public static readonly DependencyProperty FormatProperty = DependencyProperty.Register(nameof(Format), typeof(string), typeof(AxisLabels));
+
         public bool Visible { get; set; } = true;
         public string ValueFormat { get; set; } = "#,##0.###";
         public int Separation { get; set; } = 10;
@@ -216,7 +227,7 @@ namespace Steema.TeeChart.WPF
         public double CustomSize { get; set; }
         public ChartFont Font { get; set; } = new ChartFont();
         public string BackMode { get; set; }
-        public string Format { get; set; }
+        public string Format { get { return (string)GetValue(FormatProperty); } set { SetValue(FormatProperty, value); } }
         public Color Color { get; set; }
     }
 

@@ -53,12 +53,31 @@ namespace Steema.TeeChart.WPF
         public TChart()
         {
             Chart = new Chart();
+            DataContextChanged += (s, e) => HandOnDataContext();
         }
 
+        /// <summary>
+        /// Axes given before (TChart.Axes in XAML) stay on the sides the new chart's own axes
+        /// leave free.
+        /// </summary>
         public Chart Chart
         {
             get { return chart; }
-            set { chart = value; chart.Control = this; }
+            set
+            {
+                var earlier = chart?.Axes.Where(a => value.Axes.All(n => n.AxisSide != a.AxisSide)).ToList();
+                chart = value;
+                chart.Control = this;
+                earlier?.ForEach(value.Axes.Add);
+                HandOnDataContext();
+            }
+        }
+
+        /// <summary>The axes given in XAML and their labels bind against the control's DataContext.</summary>
+        private void HandOnDataContext()
+        {
+            foreach (Axis a in chart.Axes)
+                a.DataContext = a.Labels.DataContext = DataContext;
         }
 
         public SeriesCollection Series => chart.Series;
