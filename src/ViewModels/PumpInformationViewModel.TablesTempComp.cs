@@ -196,8 +196,8 @@ namespace GALRAVIO.ViewModels
         }
 
         /// <summary>
-        /// Starts a run (reading interval and duration from the window, clearing the points unless
-        /// continuing from a file, asking for the CSV file when saving) or stops the running one.
+        /// Starts a run (asking for the CSV file when saving, then reading interval and duration from
+        /// the window and clearing the points unless continuing from a file) or stops the running one.
         /// </summary>
         public void OnGenerateCoeff_StartStop_Click(object param)
         {
@@ -208,11 +208,6 @@ namespace GALRAVIO.ViewModels
                 Logging.Info("OnGenerateCoeff_StartStop_Click() stop");
                 return;
             }
-
-            Mediator.NotifyColleagues("GetTempComp_Interval", null);
-            Mediator.NotifyColleagues("GetTempComp_Duration", null);
-            if ((param as string) != "Continue")
-                Mediator.NotifyColleagues("ClearTempCompPoints", null);
 
             if (GenCoeffSaveToFileChecked)
             {
@@ -228,6 +223,11 @@ namespace GALRAVIO.ViewModels
                 SaveTempCompFilename = dlg.FileName;
                 TCC_fileHeaderWritten = false;
             }
+
+            Mediator.NotifyColleagues("GetTempComp_Interval", null);
+            Mediator.NotifyColleagues("GetTempComp_Duration", null);
+            if ((param as string) != "Continue")
+                Mediator.NotifyColleagues("ClearTempCompPoints", null);
 
             Mediator.NotifyColleagues("UpdateTCC_yaxis", !GenerateMonitorCoeff_Checked);
             TempComp_NewSensorStatus = false;
