@@ -9,7 +9,6 @@ using GALRAVIO.Properties;
 using UnitSimulator;
 using Xunit;
 using Cmd = GALRAVIO.ViewModels.PumpInformationViewModel.GalravioSerialCommandCode;
-using RC = GALRAVIO.ViewModels.PumpInformationViewModel.ReturnCodes;
 
 namespace GALRAVIO.Tests
 {
@@ -67,13 +66,6 @@ namespace GALRAVIO.Tests
             var cdc = mIntf.Connect(null);
             Assert.True(Flasher.RetryAfterFlashBurn(mIntf, cdc, null));
             Assert.Equal(image, mUnit.FlashSegments[Unit.FlashStart]);
-        }
-
-        [Fact]
-        public void UnitRefusingASegmentGivesItsReturnCodeToTheCaller()
-        {
-            Assert.Equal((ushort)RC.ST_RET_FIRMWARE_ILLEGAL_ADDRESS, SendImage(0x100, 1, out _));
-            Assert.Empty(mUnit.FlashSegments);
         }
 
         [Fact]

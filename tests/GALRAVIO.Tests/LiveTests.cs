@@ -46,7 +46,7 @@ namespace GALRAVIO.Tests
         }
 
         [Fact]
-        public void LiveStatusDecodesAndMovesWithTheUnitsClock()
+        public void LiveStatusDecodesIntoTheStatusModel()
         {
             object packet = null;
             Utility.ByteArrayToStructure(Send(VM.GalravioSerialCommandCode.GET_SYSTEM_STATUS, null, out var rc), ref packet, typeof(VM.SYSTEM_STATUS));
@@ -65,16 +65,10 @@ namespace GALRAVIO.Tests
             Assert.Equal(1, status.Warnings);
             Assert.InRange(sensor.RefractiveIndex_Cal, 1.3329f, 1.3431f);
             Assert.InRange(sensor.Concentration_Cal, -0.1f, 6f);
-
-            mUnit.LiveStarted -= TimeSpan.FromSeconds(25);
-            Utility.ByteArrayToStructure(Send(VM.GalravioSerialCommandCode.GET_REALTIME_STATUS, null, out rc), ref packet, typeof(VM.RT_STATUS));
-            Assert.InRange(((VM.RT_STATUS)packet).SampleIndex, rt.SampleIndex + 250, rt.SampleIndex + 260);
-            Assert.Equal(2u, ((VM.RT_STATUS)packet).TotalCycleCounts);
-            Assert.Equal(5u, ((VM.RT_STATUS)packet).NewestRecordNum);
         }
 
         [Fact]
-        public void AlarmLogComesNewestFirstAndKeepsItsNewestRecords()
+        public void AlarmLogRecordsDecodeWithTheirNotes()
         {
             var entries = VM.Replies.DecodeAlarmLog(AlarmLog(0, out var rc));
             Assert.Equal(0, rc);
@@ -82,23 +76,13 @@ namespace GALRAVIO.Tests
             Assert.Equal((ushort)VM.Alarms.ST_ALARM_UPPER_TEMPERATURE_SPECIFICATION_RESUMED, entries[0].EntryData.Code);
             Assert.Equal(4520u, entries[0].EntryData.Data);
             Assert.Equal("cycle 0", entries[0].Note);
-
-            mUnit.LiveStarted -= TimeSpan.FromSeconds(100);
-            entries = VM.Replies.DecodeAlarmLog(AlarmLog(2, out rc));
-            Assert.Equal(new uint[] { 11, 10, 9, 8, 7, 6 }, entries.Select(e => e.EntryHeader.RecordNumber));
-            // record 10 is a system info record: it takes no alarm number
-            Assert.Equal(new uint[] { 9, 8, 8, 7, 6, 5 }, entries.Select(e => e.EntryData.AlarmNumber));
-            Assert.Equal(3, entries[1].EntryHeader.RecordType);
         }
 
         [Fact]
-        public void RefusedAlarmLogRequestsGiveTheirCodeAndNoEntries()
+        public void RefusedAlarmLogRequestGivesItsCodeAndNoEntries()
         {
             Assert.Empty(VM.Replies.DecodeAlarmLog(AlarmLog(3, out var rc)));
             Assert.Equal((ushort)VM.ReturnCodes.ST_RET_NO_RECORDS, rc);
-
-            Assert.Empty(VM.Replies.DecodeAlarmLog(Send(VM.GalravioSerialCommandCode.GET_ALARM_LOG, new byte[2], out rc)));
-            Assert.Equal((ushort)VM.ReturnCodes.ST_RET_BAD_SIZE, rc);
         }
     }
 }

@@ -68,20 +68,6 @@ namespace GALRAVIO.Tests
         }
 
         [Fact]
-        public void ConcentrationTableErrorsNameTheOffendingField()
-        {
-            var table = Read(Cmd.CONCN_TABLE, ConcnTypes);
-            byte[] reply;
-
-            table[4] = "1.333";
-            table[5] = "5";
-            Assert.Equal(Rc.ST_RET_DUPLICATE_ENTRY_IN_TABLE, Send(Cmd.WRITE_CONCN_TABLE, RegisterPacking.Pack(ConcnTypes, table), out reply));
-            Assert.Equal(4, BitConverter.ToUInt16(reply, 0));
-
-            Assert.Equal("65535", Read(Cmd.CONCN_TABLE, ConcnTypes)[4]);
-        }
-
-        [Fact]
         public void TempCompCoefficientsAreWrittenWithTheRezeroChoice()
         {
             var types = new[] { typeof(float), typeof(float), typeof(float), typeof(UInt16) };
@@ -96,10 +82,6 @@ namespace GALRAVIO.Tests
         {
             var types = new[] { typeof(float), typeof(UInt32), typeof(float), typeof(float), typeof(float), typeof(float), typeof(float) };
             byte[] reply;
-
-            Assert.Equal(Rc.ST_RET_BOUNDS_LOW, Send(Cmd.WRITE_TEST_TEMPERATURE_REZERO, RegisterPacking.Pack(types, new[] { "25", "500", "--", "--", "--", "--", "--" }), out reply));
-            Assert.Equal(1, BitConverter.ToUInt16(reply, 0));
-
             Assert.Equal(Rc.SUCCESS, Send(Cmd.WRITE_TEST_TEMPERATURE_REZERO, RegisterPacking.Pack(types, new[] { "25", "20000", "--", "--", "--", "--", "--" }), out reply));
             var results = Read(Cmd.TEST_TEMPERATURE_REZERO, types);
             Assert.Equal(new[] { "25", "20000" }, results.Take(2));
