@@ -8,6 +8,7 @@ using System.Linq;
 using System.Threading;
 using System.Windows.Data;
 using System.Windows.Input;
+using System.Windows.Threading;
 using GALRAVIO.Helpers;
 using GALRAVIO.Log;
 using GALRAVIO.Models;
@@ -92,8 +93,9 @@ namespace GALRAVIO.ViewModels
             Mediator.Register("SaveFilteredConnections", SaveFilteredConnections);
             RegisterLiveMessages();
 
-            // start talking to the unit at the address in Settings
-            Connect(null);
+            // start talking to the unit at the address in Settings once the window has loaded:
+            // the poller's first messages draw on the charts MainWindow makes in Loaded
+            Dispatcher.CurrentDispatcher.BeginInvoke(DispatcherPriority.ContextIdle, new Action(() => Connect(null)));
         }
 
         /// <summary>
