@@ -55,9 +55,6 @@ namespace GALRAVIO.ViewModels
                 RaisePropertyChanged(() => TotalBytesReceived);
             };
 
-            // -nogui runs the model (polling, recording) without showing the window.
-            GuiShow = !Environment.GetCommandLineArgs().Any(a => a.Equals("-nogui", StringComparison.OrdinalIgnoreCase));
-
             PumpConnectInfo = new PumpConnection();
             PumpRTStatus = new PumpRealTimeStatus();
             SystemStatus = new SYSTEM_STATUS();
@@ -99,9 +96,10 @@ namespace GALRAVIO.ViewModels
         }
 
         /// <summary>
-        /// App shows the main window only when this is set.
+        /// App shows the main window only when this is set. The model has no run without the
+        /// window: the live chart, recording and profiles all work through MainWindow's charts.
         /// </summary>
-        public bool GuiShow { get; private set; }
+        public bool GuiShow { get; private set; } = true;
 
         public PumpConnection PumpConnectInfo { get; private set; }
 
