@@ -183,8 +183,12 @@ namespace GALRAVIO.ViewModels
                 {
                     ShowFileSaveError(path);
                 }
-                RecordingCurvesToCSV = false;
-                ShowCurvesRecordTime = false;
+                OnUiThread(() =>
+                {
+                    RecordingCurvesToCSV = false;
+                    ShowCurvesRecordTime = false;
+                    CommandManager.InvalidateRequerySuggested();
+                });
             }) { IsBackground = true }.Start();
         }
 
