@@ -30,14 +30,6 @@ namespace GALRAVIO.Tests
             mGateway.Dispose();
         }
 
-        /// <summary>An S3 record for the data at the address, with its checksum.</summary>
-        private static string S3(uint address, byte[] data)
-        {
-            var bytes = new[] { (byte)(data.Length + 5) }.Concat(BitConverter.GetBytes(address).Reverse()).Concat(data).ToArray();
-            var checksum = (byte)~bytes.Aggregate(0, (sum, b) => sum + b);
-            return "S3" + string.Concat(bytes.Concat(new[] { checksum }).Select(b => b.ToString("X2")));
-        }
-
         private ushort SendImage(ulong start, int records, out byte[] image)
         {
             var buffer = new byte[512000];
@@ -45,7 +37,7 @@ namespace GALRAVIO.Tests
             int sent = 0;
             for (var r = 0; r < records; r++)
             {
-                var line = S3((uint)start + (uint)r * 16, Enumerable.Range(0, 16).Select(i => (byte)(r * 16 + i)).ToArray());
+                var line = TablesTests.S3((uint)start + (uint)r * 16, Enumerable.Range(0, 16).Select(i => (byte)(r * 16 + i)).ToArray());
                 Assert.True(Flasher.SrecordToByteArray(line, out var count, out var address, out var data));
                 Array.Copy(data, 0, buffer, (int)(address - start), (int)count);
                 size += count;
