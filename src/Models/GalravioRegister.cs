@@ -228,8 +228,8 @@ namespace GALRAVIO.Models
         }
 
         /// <summary>
-        /// The getter shows the edited value only after SetChanged has marked the register as
-        /// manually changed. Otherwise it shows the pump value, scaled down for display.
+        /// The getter shows a value set by SetChanged formatted, an edit typed in the box as typed
+        /// (until Apply, Undo or a new read), and otherwise the pump value, scaled down for display.
         /// </summary>
         public String RegisterValue
         {
@@ -239,6 +239,10 @@ namespace GALRAVIO.Models
                 {
                     return GetFormattedScaledValue(mGuiRegValue);
                 }
+                else if (mNeedsClearing || RegisterValueChanged)
+                {
+                    return mInputValue;
+                }
                 else
                 {
                     return GetFormattedScaledValue(mPumpRegValue);
@@ -246,6 +250,7 @@ namespace GALRAVIO.Models
             }
             set
             {
+                mManuallyChanged = false;
                 UpdateReg(value);
             }
         }
@@ -630,8 +635,8 @@ namespace GALRAVIO.Models
             // alone.
             if (t != GuiType.NotApplicable && !String.IsNullOrEmpty(to))
             {
-                mManuallyChanged = true;
                 RegisterValue = to;
+                mManuallyChanged = true;
                 if (RegisterValueChanged == false)
                 {
                     BrushObj = TextDefaultColor;

@@ -208,6 +208,13 @@ namespace GALRAVIO.ViewModels
         /// </summary>
         private string WriteRegisters(IList<GalravioRegister> regs)
         {
+            // A value the register itself reports as bad (text that does not parse) is not sent.
+            var bad = regs.Where(r => r[r.FieldName] != null).ToList();
+            if (bad.Count > 0)
+            {
+                MarkFieldErrors(bad);
+                return SetRegistersStatus(regs, bad[0].LabelText + ": " + bad[0][bad[0].FieldName]);
+            }
             UInt16 rc;
             var data = RegisterPacking.Pack(regs.Select(r => r.mRegType).ToList(), regs.Select(r => r.PumpRegisterValue).ToList());
             var reply = SendCommand(regs[0].WriteCmd, data, out rc);
@@ -218,17 +225,22 @@ namespace GALRAVIO.ViewModels
                 if (FieldErrorCodes.Contains((ReturnCodes)rc) && reply.Length >= 2)
                 {
                     var index = BitConverter.ToUInt16(reply, 0);
-                    foreach (var reg in regs.Where(r => r.BoundsErrorIndex == index))
-                    {
-                        reg.BrushObj = Brushes.Red;
-                        var entry = ConcentrationItems.FirstOrDefault(c => c.RI == reg || c.Concentration == reg);
-                        if (entry != null)
-                            Mediator.NotifyColleagues("ConcnScrollIntoView", entry);
-                    }
+                    MarkFieldErrors(regs.Where(r => r.BoundsErrorIndex == index));
                 }
                 return SetRegistersStatus(regs, ReturnCodeText(rc));
             }
             return ReadRegisters(regs);
+        }
+
+        private void MarkFieldErrors(IEnumerable<GalravioRegister> regs)
+        {
+            foreach (var reg in regs)
+            {
+                reg.BrushObj = Brushes.Red;
+                var entry = ConcentrationItems.FirstOrDefault(c => c.RI == reg || c.Concentration == reg);
+                if (entry != null)
+                    Mediator.NotifyColleagues("ConcnScrollIntoView", entry);
+            }
         }
 
         private string SetRegistersStatus(IList<GalravioRegister> regs, string error)
