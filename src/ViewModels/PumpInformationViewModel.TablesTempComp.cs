@@ -65,11 +65,8 @@ namespace GALRAVIO.ViewModels
         {
             RITempCompVM = new RITempComp();
             GenerateCoeffStartStopCommand = new DelegateCommand(OnGenerateCoeff_StartStop_Click, null);
-            TempCompContinueCommand = new DelegateCommand(p =>
-            {
-                Mediator.NotifyColleagues("SetupTempCompContinue", null);
-                OnGenerateCoeff_StartStop_Click("Continue");
-            }, p => !TempComp_Running);
+            // MainWindow starts the continued run once the file's points are loaded.
+            TempCompContinueCommand = new DelegateCommand(p => Mediator.NotifyColleagues("SetupTempCompContinue", null), p => !TempComp_Running);
             TempCompUseCoeffCommand = new DelegateCommand(UseGeneratedCoeffs, p => !TempComp_Running);
             TempCompReadCommand = new DelegateCommand(p => ReadRegisters(RITempCompVM.Registers), null);
 

@@ -773,6 +773,7 @@ namespace GALRAVIO.Views
                 // that is 1 degree.
                 TempCompTeeChart.Axes.Bottom.Increment = ((_dMaxTemp - _dMinTemp) / 10); //increment steps 
                 TempCompTeeChart.Axes.Left.Increment = ((_dMaxRIPts - _dMinRIPts) / 10);
+                _VM.OnGenerateCoeff_StartStop_Click("Continue");
             }
             catch (Exception ex)
             {
@@ -924,8 +925,11 @@ namespace GALRAVIO.Views
             }
 
             // The run is started before test mode is set, and the replay's duration and interval
-            // then replace the ones the user entered.
+            // then replace the ones the user entered. A cancelled save dialog starts no run, and
+            // a run already going is stopped by this call: then there is nothing to replay into.
             _VM.OnGenerateCoeff_StartStop_Click(null);
+            if (!_VM.TempComp_Running)
+                return;
             _VM.UnitTestTCCMode = true;
             _VM.Duration = TCCTest_Duration;
             _VM.Interval = TCCTest_Interval;
