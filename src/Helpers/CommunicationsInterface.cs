@@ -82,11 +82,19 @@ namespace GALRAVIO.Helpers
 
         /// <summary>
         /// The whole reply to the last command: NetworkReplyHeader, SerialReplyMessageHeader and the
-        /// reply data. Throws as COMMSIntf.ReceiveData does.
+        /// reply data. A reply lost or late comes back as a NetworkReplyHeader alone, carrying
+        /// ST_RET_COMM_ERROR.
         /// </summary>
         public static byte[] ReceiveBytes(ClientDirectConnection connection)
         {
-            return connection.Intf.ReceiveData(connection);
+            try
+            {
+                return connection.Intf.ReceiveData(connection);
+            }
+            catch (Exception ex) when (ex is TimeoutException || ex is SocketException || ex is System.IO.IOException || ex is ObjectDisposedException)
+            {
+                return Utility.StructureToByteArray(new NetworkReplyHeader { ReturnCode = (ushort)PumpInformationViewModel.ReturnCodes.ST_RET_COMM_ERROR });
+            }
         }
 
         public static void ClientDirectClose(ClientDirectConnection connection)

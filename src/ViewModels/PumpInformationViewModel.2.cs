@@ -19,6 +19,8 @@ namespace GALRAVIO.ViewModels
     {
         public void LoadProfileLatest(object param)
         {
+            // One load per side at a time: its button is enabled again when the load ends.
+            if ((string)param == "B") ProfileCanLoadB = false; else ProfileCanLoadA = false;
             BackgroundWorker worker = new BackgroundWorker
             {
                 WorkerReportsProgress = true
@@ -651,6 +653,8 @@ namespace GALRAVIO.ViewModels
                         // 100 only once the four-byte traces below are combined
                         worker.ReportProgress((int)Math.Ceiling(++num_traces_loaded / 7.0 * 100));
                     }
+                // The four-byte traces are combined only when every trace was read whole.
+                if (e.Result == null)
                 foreach (Traces trace in TracesDict.Keys)
                 {
                     var units = TracesUnitsDict[trace];
@@ -774,10 +778,13 @@ namespace GALRAVIO.ViewModels
             };
 
             worker.RunWorkerCompleted += (sender, e) => {
+                if ((string)param == "B") ProfileCanLoadB = true; else ProfileCanLoadA = true;
+                CommandManager.InvalidateRequerySuggested();
 
                 if (e.Result != null)
                 {
                     Logging.Error("Error loading profile data: " + e.Result);
+                    ShowMessage("Unable to load the profile: " + e.Result);
                 }
                 else
                 {

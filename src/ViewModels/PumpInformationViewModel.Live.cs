@@ -300,11 +300,9 @@ namespace GALRAVIO.ViewModels
                 if (!CommunicationsInterface.SendBytes(clientConnection, cmd, data, USER_KEY, USER_KEY_VALID))
                     return null;
 
-                var buf = CommunicationsInterface.ReceiveBytes(clientConnection);
-                if (buf == null)
-                    return null;
-
-                return Replies.DecodeReply(buf, out returnCode);
+                // a lost or late reply (ST_RET_COMM_ERROR): the unit can't be reached
+                var reply = Replies.DecodeReply(CommunicationsInterface.ReceiveBytes(clientConnection), out returnCode);
+                return returnCode == (UInt16)ReturnCodes.ST_RET_COMM_ERROR ? null : reply;
             }
             catch (Exception ex)
             {

@@ -149,6 +149,9 @@ namespace GALRAVIO.ViewModels
                 return;
             try
             {
+                // A tampered file is refused before its header is read (MainWindow checks it again).
+                if (Utility.VerifyImportFile(path) == Utility.FileCheck.HASH_INVALID)
+                    throw new FormatException("Hash does not match in " + path);
                 ReadProfileHeader(IsB(side) ? ProfileB : ProfileA, path);
             }
             catch (Exception)
@@ -229,32 +232,40 @@ namespace GALRAVIO.ViewModels
         /// <summary>
         /// Sets the profile from the header GenerateFileHeader wrote at the top of a profile file:
         /// its fields, its trace names from the column titles, and the count of lines before the
-        /// data. Throws FormatException when the file has no column titles.
+        /// data. Throws FormatException when the file has no column titles; a header that can't be
+        /// read whole leaves the profile as it was.
         /// </summary>
         private void ReadProfileHeader(HeaderInfo profile, string path)
         {
-            SetProfileDefault(profile);
+            var read = new HeaderInfo();
             var sep = Utility.Separator[0];
             foreach (var line in File.ReadLines(path))
             {
-                profile.NumHeaderLines++;
+                read.NumHeaderLines++;
                 var name = line.Split(sep)[0];
                 var value = line.Substring(Math.Min(line.Length, name.Length + 1));
                 if (name == ProfileTimeColumn)
                 {
-                    profile.Tracenames.AddRange(value.Split(sep));
+                    read.Tracenames.AddRange(value.Split(sep));
                     break;
                 }
                 if (name == "TimeStamp")
-                    profile.SetTimeStamp(DateTime.ParseExact(value, TimeStampFormat, CultureInfo.InvariantCulture));
+                    read.SetTimeStamp(DateTime.ParseExact(value, TimeStampFormat, CultureInfo.InvariantCulture));
                 else if (HeaderFields.Contains(name))
                 {
                     var field = typeof(HeaderInfo).GetProperty(name);
-                    field.SetValue(profile, Convert.ChangeType(value, field.PropertyType, CultureInfo.InvariantCulture), null);
+                    field.SetValue(read, Convert.ChangeType(value, field.PropertyType, CultureInfo.InvariantCulture), null);
                 }
             }
-            if (profile.Tracenames.Count == 0)
+            if (read.Tracenames.Count == 0)
                 throw new FormatException("No column titles in " + path);
+
+            SetProfileDefault(profile);
+            profile.SetTimeStamp(read.TimeStamp);
+            foreach (var field in HeaderFields.Select(f => typeof(HeaderInfo).GetProperty(f)))
+                field.SetValue(profile, field.GetValue(read, null), null);
+            profile.NumHeaderLines = read.NumHeaderLines;
+            profile.Tracenames.AddRange(read.Tracenames);
             profile.BindingHeaderInfo();
         }
     }

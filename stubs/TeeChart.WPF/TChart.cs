@@ -41,17 +41,20 @@ namespace Steema.TeeChart.WPF
     public enum LegendStyles { Auto, Series, Values, LastValues }
 
     /// <summary>
-    /// The chart control. Children (a Canvas) hold the WPF shapes callers lay over the chart.
+    /// The chart control (its ContextMenu and Background are a Control's). Children, on a Canvas
+    /// it holds, are the WPF shapes callers lay over the chart.
     /// A press and drag to the lower right inside the plot area zooms to that rectangle when
     /// Zoom.Allow is set; a drag to the upper left undoes the zoom.
     /// </summary>
-    public class TChart : Canvas
+    public class TChart : ContentControl
     {
+        private readonly Canvas canvas = new Canvas();
         private Chart chart;
         private Point? zoomStart;
 
         public TChart()
         {
+            Content = canvas;
             Chart = new Chart();
             DataContextChanged += (s, e) => HandOnDataContext();
         }
@@ -80,6 +83,7 @@ namespace Steema.TeeChart.WPF
                 a.DataContext = a.Labels.DataContext = DataContext;
         }
 
+        public UIElementCollection Children => canvas.Children;
         public SeriesCollection Series => chart.Series;
         public AxisList Axes { get { return chart.Axes; } set { chart.Axes = value; } }
         public Legend Legend { get { return chart.Legend; } set { chart.Legend = value; } }
@@ -108,6 +112,7 @@ namespace Steema.TeeChart.WPF
         protected override void OnRender(DrawingContext dc)
         {
             base.OnRender(dc);
+            dc.DrawRectangle(Background, null, new Rect(RenderSize));
             GetLegendPos?.Invoke(this, new GetLegendPosEventArgs());
             chart.Graphics3D.Context = dc;
             try

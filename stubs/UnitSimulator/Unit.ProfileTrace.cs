@@ -60,8 +60,9 @@ namespace UnitSimulator
             {
                 Cycle = ProfileCycle,
                 Time = ProfileTime,
-                StartCycle = ProfileCycle,
-                EndCycle = ProfileCycle,
+                // The cycle's start and end markers: sample positions inside the stored profile.
+                StartCycle = (uint)ProfileSamples[0].Length / 10,
+                EndCycle = (uint)ProfileSamples[0].Length * 9 / 10,
                 SampleInterval = ProfileSampleInterval,
                 Encoding = ProfileEncoding,
                 UnencodedSize = (uint)ProfileSamples[0].Length,

@@ -134,6 +134,9 @@ namespace GALRAVIO.Tests
             intf.ReceiveTimeout(cdc, 200);
             intf.Send(cdc, new byte[] { 1 }, 1);
             Assert.Throws<TimeoutException>(() => intf.ReceiveData(cdc));
+            // its callers (profile load, status poll, registers) read a lost reply by its return code
+            Assert.Equal((ushort)GALRAVIO.ViewModels.PumpInformationViewModel.ReturnCodes.ST_RET_COMM_ERROR,
+                BitConverter.ToUInt16(CommunicationsInterface.ReceiveBytes(cdc), 0));
 
             silent.AcceptTcpClient().Close();
             Assert.False(Flasher.RetryAfterFlashBurn(intf, cdc, null));
