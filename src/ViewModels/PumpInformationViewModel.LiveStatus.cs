@@ -166,6 +166,8 @@ namespace GALRAVIO.ViewModels
                     SetConnected(true);
                     OnUiThread(() =>
                     {
+                        // each new connection starts the live traces afresh, as Clear traces does
+                        ClearRealTimeTracesCommand.Execute(null);
                         Mediator.NotifyColleagues("UpdateRTGraphFromSystemStatus", null);
                         Mediator.NotifyColleagues("TeeChart_SetConcentrationAxis", new[]
                         {
@@ -460,7 +462,7 @@ namespace GALRAVIO.ViewModels
                     RealTimeTraces[0].TraceName.Replace(" Low Byte", ""),
                     RealTimeTraces[2].TraceName.Replace(" Low Byte", ""),
                     RealTimeTraces[5].TraceName,
-                    RealTimeTraces[4].TraceName) + sep + "\r\n");
+                    RealTimeTraces[4].TraceName).Replace("CONC_UNIT", ConcentrationUnits) + sep + "\r\n");
             }
             catch (Exception)
             {

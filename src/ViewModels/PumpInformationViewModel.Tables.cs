@@ -504,6 +504,8 @@ namespace GALRAVIO.ViewModels
             {
                 if (!connection.Connected)
                     return (UInt16)ReturnCodes.ST_RET_COMM_ERROR;
+                // a lost reply ends the download with its error (Flasher.RetryAfterFlashBurn sets its own)
+                CommunicationsInterface.ReceiveTimeout(connection, 2000);
                 return image.Download(CommunicationsInterface.Unit, connection, worker, USER_KEY_VALID ? USER_KEY : (UInt16?)null);
             }
             finally
