@@ -16,7 +16,12 @@ namespace IconGraphic
             DependencyProperty.Register("ExtensionValue", typeof (double), typeof (PistonControl),
                 new PropertyMetadata(0.0, ValuePropertyChanged));
 
-        private double m_extension;
+        /// <summary>
+        /// m_extension starts at 1.0, but the dependency property defaults to 0.0. Setting
+        /// ExtensionValue to 0.0 raises no change callback, so Extension keeps drawing at 1.0 until
+        /// some other value arrives.
+        /// </summary>
+        private double m_extension = 1.0;
         private double m_zeroBoundary = 0.005;
 
         #region Interface

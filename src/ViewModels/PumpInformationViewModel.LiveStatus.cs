@@ -251,8 +251,6 @@ namespace GALRAVIO.ViewModels
             set { mDebugAlarmLog = value; RaisePropertyChanged(() => DebugAlarmLog); }
         }
 
-        public ICommand ReadAlarmLogCommand { get; private set; }
-
         private void ReadAlarmLog()
         {
             UInt16 returnCode;
@@ -505,7 +503,6 @@ namespace GALRAVIO.ViewModels
                 Mediator.NotifyColleagues("ClearStitchIndexQueue", null);
             }, null);
             ResetZoomCommand = new DelegateCommand(p => Mediator.NotifyColleagues("Graph_ResetZoom", p), null);
-            ReadAlarmLogCommand = new DelegateCommand(p => new Thread(ReadAlarmLog) { IsBackground = true }.Start(), p => PumpConnectInfo.Connected);
             OnOkSaveAllSettingsProgressCommand = new DelegateCommand(p =>
             {
                 ShowOperationProgress = false;

@@ -231,6 +231,22 @@ namespace Steema.TeeChart.WPF
         public Color Color { get; set; }
     }
 
+    /// <summary>A title given as text (Title="…" in XAML) is an AxisTitle of that text.</summary>
+    public class AxisTitleConverter : System.ComponentModel.TypeConverter
+    {
+        public override bool CanConvertFrom(System.ComponentModel.ITypeDescriptorContext context, Type sourceType)
+        {
+            return sourceType == typeof(string) || base.CanConvertFrom(context, sourceType);
+        }
+
+        public override object ConvertFrom(System.ComponentModel.ITypeDescriptorContext context, System.Globalization.CultureInfo culture, object value)
+        {
+            var text = value as string;
+            return text != null ? new AxisTitle { Text = text } : base.ConvertFrom(context, culture, value);
+        }
+    }
+
+    [System.ComponentModel.TypeConverter(typeof(AxisTitleConverter))]
     public class AxisTitle
     {
         public string Text { get; set; }

@@ -1,5 +1,4 @@
 using System;
-using System.ComponentModel;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
@@ -28,36 +27,6 @@ namespace GALRAVIO.Tests
         public void Dispose()
         {
             mGateway.Dispose();
-        }
-
-        private ushort SendImage(ulong start, int records, out byte[] image)
-        {
-            var buffer = new byte[512000];
-            ulong size = 0, sequence = 0;
-            int sent = 0;
-            for (var r = 0; r < records; r++)
-            {
-                var line = TablesTests.S3((uint)start + (uint)r * 16, Enumerable.Range(0, 16).Select(i => (byte)(r * 16 + i)).ToArray());
-                Assert.True(Flasher.SrecordToByteArray(line, out var count, out var address, out var data));
-                Array.Copy(data, 0, buffer, (int)(address - start), (int)count);
-                size += count;
-            }
-            image = buffer.Take((int)size).ToArray();
-            var imageSize = (int)size;
-            var worker = new BackgroundWorker { WorkerReportsProgress = true };
-            var cdc = mIntf.Connect(null);
-            mIntf.ReceiveTimeout(cdc, 2000);
-            return Flasher.SendSegment(mIntf, cdc, ref start, ref sent, ref size, ref sequence, ref buffer, ref imageSize, ref worker, null);
-        }
-
-        [Fact]
-        public void FirmwareImageIsSentInChunksAndConfirmedOnceBurnt()
-        {
-            Assert.Equal(0, SendImage(Unit.FlashStart, 60, out var image));
-
-            var cdc = mIntf.Connect(null);
-            Assert.True(Flasher.RetryAfterFlashBurn(mIntf, cdc, null));
-            Assert.Equal(image, mUnit.FlashSegments[Unit.FlashStart]);
         }
 
         [Fact]

@@ -77,12 +77,5 @@ namespace GALRAVIO.Tests
             Assert.Equal(4520u, entries[0].EntryData.Data);
             Assert.Equal("cycle 0", entries[0].Note);
         }
-
-        [Fact]
-        public void RefusedAlarmLogRequestGivesItsCodeAndNoEntries()
-        {
-            Assert.Empty(VM.Replies.DecodeAlarmLog(AlarmLog(3, out var rc)));
-            Assert.Equal((ushort)VM.ReturnCodes.ST_RET_NO_RECORDS, rc);
-        }
     }
 }

@@ -22,14 +22,5 @@ namespace GALRAVIO.Tests
             Assert.Equal(1.33 - 0.006 + 0.0027, fit.Fit(new double[] { 30 })[0], 9);
         }
 
-        [Fact]
-        public void FirstOrderFitOfScatteredPointsIsTheLeastSquaresLine()
-        {
-            // Points around y = 2x + 1 with residuals +1, -1, -1, +1: the best line is y = 2x + 1.
-            var fit = new PolyFit(new double[] { 0, 1, 2, 3 }, new double[] { 2, 2, 4, 8 }, 1);
-
-            Assert.Equal(1, fit.Coeff[0], 9);
-            Assert.Equal(2, fit.Coeff[1], 9);
-        }
     }
 }

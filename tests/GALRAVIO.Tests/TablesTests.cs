@@ -112,17 +112,15 @@ namespace GALRAVIO.Tests
         [Fact]
         public void FirmwareFileIsFlashedSegmentBySegment()
         {
+            // The first segment (60 records, 960 bytes) goes out in more than one 800-byte chunk.
             var block = Enumerable.Range(0, 16).Select(i => (byte)i).ToArray();
-            var lines = new[]
-            {
-                "S00600004844521B",
-                S3(0x00010000, block), S3(0x00010010, block), S3(0x00020000, block.Take(8).ToArray()),
-                "S70500010000F9"
-            };
+            var lines = new[] { "S00600004844521B" }
+                .Concat(Enumerable.Range(0, 60).Select(r => S3(0x00010000 + (uint)r * 16, block.Select(b => (byte)(b + r)).ToArray())))
+                .Concat(new[] { S3(0x00020000, block.Take(8).ToArray()), "S70500010000F9" }).ToArray();
 
             var image = FirmwareImage.Parse(lines);
             Assert.Equal(new ulong[] { 0x10000, 0x20000 }, image.Segments.Select(s => s.Key));
-            Assert.Equal(40, image.Size);
+            Assert.Equal(968, image.Size);
 
             // The second segment finds the unit still burning the first: sent again once it is done.
             Assert.Equal(0, image.Download(mIntf, mCdc, new BackgroundWorker { WorkerReportsProgress = true }, null));

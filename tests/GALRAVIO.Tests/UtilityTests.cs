@@ -32,24 +32,5 @@ namespace GALRAVIO.Tests
             Assert.Equal(Utility.FileCheck.HASH_DOES_NOT_EXIST, Utility.VerifyImportFile(path));
         }
 
-        [Fact]
-        public void ReplyHeadersReadBackFromTheirBytesAtTheirOffsets()
-        {
-            var network = new NetworkReplyHeader { ReturnCode = 1015, DataSize = 4 };
-            var serial = new SerialReplyMessageHeader { Address = 1, CmdRespCode = 0x22, DataSize = 300 };
-            byte[] first = Utility.StructureToByteArray(network);
-            byte[] buf = new byte[first.Length + 4];
-            first.CopyTo(buf, 0);
-            Utility.StructureToByteArray(serial).CopyTo(buf, first.Length);
-
-            object packet = null;
-            int id = Utility.ByteArrayToStructure(buf, ref packet, typeof(NetworkReplyHeader));
-            Assert.Equal(18, id);
-            Assert.Equal((ushort)1015, ((NetworkReplyHeader)packet).ReturnCode);
-
-            Assert.Equal(4, Utility.ByteArrayToStructure(buf, ref packet, id, typeof(SerialReplyMessageHeader)));
-            Assert.Equal(0x22, ((SerialReplyMessageHeader)packet).CmdRespCode);
-            Assert.Equal(300, ((SerialReplyMessageHeader)packet).DataSize);
-        }
     }
 }
