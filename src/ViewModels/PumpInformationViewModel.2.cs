@@ -20,7 +20,7 @@ namespace GALRAVIO.ViewModels
         public void LoadProfileLatest(object param)
         {
             // One load per side at a time: its button is enabled again when the load ends.
-            if ((string)param == "B") ProfileCanLoadB = false; else ProfileCanLoadA = false;
+            if (IsB(param)) ProfileCanLoadB = false; else ProfileCanLoadA = false;
             BackgroundWorker worker = new BackgroundWorker
             {
                 WorkerReportsProgress = true
@@ -778,7 +778,7 @@ namespace GALRAVIO.ViewModels
             };
 
             worker.RunWorkerCompleted += (sender, e) => {
-                if ((string)param == "B") ProfileCanLoadB = true; else ProfileCanLoadA = true;
+                if (IsB(param)) ProfileCanLoadB = true; else ProfileCanLoadA = true;
                 CommandManager.InvalidateRequerySuggested();
 
                 if (e.Result != null)
