@@ -39,9 +39,9 @@ namespace GALRAVIO.Tests
             return VM.Replies.DecodeReply(CommunicationsInterface.ReceiveBytes(mCdc), out returnCode);
         }
 
-        private byte[] AlarmLog(uint start, out ushort returnCode)
+        private byte[] AlarmLog(out ushort returnCode)
         {
-            var request = new VM.ALARM_LOG_REQUEST { StartRecord = start, MaxEntries = 200 };
+            var request = new VM.ALARM_LOG_REQUEST { StartRecord = 0, MaxEntries = 200 };
             return Send(VM.GalravioSerialCommandCode.GET_ALARM_LOG, Utility.StructureToByteArray(request), out returnCode);
         }
 
@@ -70,7 +70,7 @@ namespace GALRAVIO.Tests
         [Fact]
         public void AlarmLogRecordsDecodeWithTheirNotes()
         {
-            var entries = VM.Replies.DecodeAlarmLog(AlarmLog(0, out var rc));
+            var entries = VM.Replies.DecodeAlarmLog(AlarmLog(out var rc));
             Assert.Equal(0, rc);
             Assert.Equal(new uint[] { 3, 2, 1 }, entries.Select(e => e.EntryHeader.RecordNumber));
             Assert.Equal((ushort)VM.Alarms.ST_ALARM_UPPER_TEMPERATURE_SPECIFICATION_RESUMED, entries[0].EntryData.Code);
