@@ -250,7 +250,6 @@ namespace GALRAVIO.Models
             }
             set
             {
-                mManuallyChanged = false;
                 UpdateReg(value);
             }
         }
@@ -263,12 +262,15 @@ namespace GALRAVIO.Models
         private String mInputValue = "";
         private void UpdateReg(String newValue)
         {
+            // What the box showed before this edit, read before the edit is recorded.
+            String shownValue = RegisterValue;
+            mManuallyChanged = false;
             mInputValue = newValue;
 
             // "--" marks a value that is not available. Re-entering the value already shown also
             // lands here, and both cases clear the pending-edit state instead of flagging a
             // change.
-            if ((newValue == "--") || (newValue == RegisterValue))
+            if ((newValue == "--") || (newValue == shownValue))
             {
                 mGuiRegValue = GetScaledValue(newValue, true);
                 RaisePropertyChanged(() => RegisterValue);
