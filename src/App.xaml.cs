@@ -93,9 +93,10 @@ namespace GALRAVIO
 
                 DirectoryInfo dirInfo = new DirectoryInfo(parentDirectory);
                 String lastDir = String.Empty;
+                String lastVersion = String.Empty;
 
-                // The search is recursive. lastDir ends as the last qualifying directory in
-                // enumeration order; the digits are only checked for presence and never compared.
+                // The search is recursive. lastDir ends as the qualifying directory with the highest
+                // version digits, compared as numbers (more digits, after leading zeros, is higher).
                 foreach (var dir in dirInfo.GetDirectories("InVue_GV148HMI-*", SearchOption.AllDirectories))
                 {
                     // find version tagged directory
@@ -108,7 +109,13 @@ namespace GALRAVIO
                         String versionString = new string(tagInfo[2].Where(char.IsDigit).ToArray());
                         if (versionString.Length > 0)
                         {
-                            lastDir = dir.FullName;
+                            versionString = versionString.TrimStart('0');
+                            if (versionString.Length > lastVersion.Length ||
+                                (versionString.Length == lastVersion.Length && String.CompareOrdinal(versionString, lastVersion) >= 0))
+                            {
+                                lastDir = dir.FullName;
+                                lastVersion = versionString;
+                            }
                             continue;
                         }
                     }
@@ -125,7 +132,8 @@ namespace GALRAVIO
 
                     string middleDir = String.Empty;
 
-                    foreach (var dir in dirInfo_versionDir.GetDirectories("*.*"))
+                    // The highest version directory comes last, so middleDir ends as that one.
+                    foreach (var dir in dirInfo_versionDir.GetDirectories("*.*").OrderBy(d => Version.TryParse(d.Name, out var v) ? v : null))
                     {
                         if(Logging.IfLogging())
                         {
@@ -171,7 +179,8 @@ namespace GALRAVIO
                                 // pending until the next value line.
                                 if (splitLine.Length >= 4)
                                 {
-                                    value = splitLine[2];
+                                    // The value is stored XML-escaped (&amp; &quot; &lt; ...).
+                                    value = System.Net.WebUtility.HtmlDecode(splitLine[2]);
 
                                     // find the setting that the name matches, add the value
                                     foreach (SettingsProperty Setting in GALRAVIO.Properties.Settings.Default.Properties)
@@ -200,7 +209,8 @@ namespace GALRAVIO
                                                 float tempF = 0.0f;
                                                 // A value that fails to parse leaves the current
                                                 // default in place.
-                                                if (float.TryParse( value, out tempF ) == true) {
+                                                // user.config holds floats in the invariant format.
+                                                if (float.TryParse( value, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out tempF ) == true) {
                                                     // add if it is a float
                                                     GALRAVIO.Properties.Settings.Default[Setting.Name] = tempF;
                                                 } 

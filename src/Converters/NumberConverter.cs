@@ -117,15 +117,14 @@ namespace GALRAVIO.Converters
       {
           string strValue = value as string;
 
-          // Blank, non-numeric and out-of-range input all give uint.MaxValue, which is outside the
-          // UInt16 range, instead of UnsetValue.
-          uint retVal = uint.MaxValue;
+          // Blank, non-numeric and out-of-range input leave the source unchanged.
+          object retVal = DependencyProperty.UnsetValue;
 
           if (null != strValue && strValue != "")
           {
               try
               {
-                  // Values above 65535 throw OverflowException and keep the uint.MaxValue result.
+                  // Values above 65535 throw OverflowException and keep the UnsetValue result.
                   retVal = System.UInt16.Parse(strValue);
               }
               catch (FormatException)

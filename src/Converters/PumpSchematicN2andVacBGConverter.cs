@@ -35,12 +35,12 @@ namespace GALRAVIO.Converters
 
                   if(values.Length == 5)
                   {
-                    // ALARM if val outside limits
+                    // ALARM if val outside limits; a reading at an alarm limit is a warning
                     if ((val < alarmLow) || (val > alarmHigh))
                     {
                       return red;
                     }
-                    else if (((val < warnLow) && (val > alarmLow)) || ((val < alarmHigh) && (val > warnHigh)))
+                    else if (((val < warnLow) && (val >= alarmLow)) || ((val <= alarmHigh) && (val > warnHigh)))
                     {
                       return yellow;
                     }

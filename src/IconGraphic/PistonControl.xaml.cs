@@ -14,12 +14,11 @@ namespace IconGraphic
 
         public static readonly DependencyProperty ExtensionValueProperty =
             DependencyProperty.Register("ExtensionValue", typeof (double), typeof (PistonControl),
-                new PropertyMetadata(0.0, ValuePropertyChanged));
+                new PropertyMetadata(1.0, ValuePropertyChanged));
 
         /// <summary>
-        /// m_extension starts at 1.0, but the dependency property defaults to 0.0. Setting
-        /// ExtensionValue to 0.0 raises no change callback, so Extension keeps drawing at 1.0 until
-        /// some other value arrives.
+        /// m_extension starts at 1.0, as the dependency property does, so setting ExtensionValue
+        /// to any other value (0.0 included) raises the change callback and redraws.
         /// </summary>
         private double m_extension = 1.0;
         private double m_zeroBoundary = 0.005;

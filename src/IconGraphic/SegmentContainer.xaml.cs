@@ -36,11 +36,14 @@ namespace IconGraphic
         {
             InitializeComponent();
             Children = LayoutRoot.Children;
+            // The timer runs only while the control is in the visual tree.
+            Unloaded += (s, e) => IsActive = false;
+            Loaded += (s, e) => IsActive = IsActiveBinding;
         }
 
-        public double IsActiveBinding
+        public bool IsActiveBinding
         {
-            get { return (double) GetValue(IsActiveBindingProperty); }
+            get { return (bool) GetValue(IsActiveBindingProperty); }
             set { SetValue(IsActiveBindingProperty, value); }
         }
 

@@ -80,6 +80,8 @@ namespace GALRAVIO.Models
                 RaisePropertyChanged(() => IsTextBoxEnabled);
                 RaisePropertyChanged(() => IsHidden);
                 RaisePropertyChanged(() => IsDisplayFieldEnabled);
+                RaisePropertyChanged(() => IsDropDownEnabled);
+                RaisePropertyChanged(() => IsTimestampEnabled);
             }
         }
 
@@ -186,12 +188,13 @@ namespace GALRAVIO.Models
 
         /// <summary>
         /// This overload takes the scale factor as text. An empty or non-numeric string gives a
-        /// factor of 1, so GetScaledValue never divides by an unparsed factor.
+        /// factor of 1, so GetScaledValue never divides by an unparsed factor. The parsed factor
+        /// is handed on, so the about text's limits are scaled by it too.
         /// </summary>
         public GalravioRegister(System.Type registerType, String fieldName, String labelName, String minValue, String defaultValue, String maxValue,
             String unitsName, String scaleFactor, String displayFmt, String about, GuiType entryType, PumpInformationViewModel.GalravioSerialCommandCode readCmd,
             PumpInformationViewModel.GalravioSerialCommandCode writeCmd, String tabName, UInt16 boundsErrorIndex, List<ComboBoxPairs> dropDownText = null) :
-            this (registerType, fieldName, labelName, minValue, defaultValue, maxValue,unitsName, 1, displayFmt,
+            this (registerType, fieldName, labelName, minValue, defaultValue, maxValue,unitsName, UInt32.TryParse(scaleFactor, out var parsedScale) ? parsedScale : 1, displayFmt,
                 about, entryType, readCmd, writeCmd, tabName, boundsErrorIndex, dropDownText)
         {
             if (String.IsNullOrEmpty(scaleFactor))

@@ -403,6 +403,8 @@ namespace GALRAVIO.Models
             CriticalErrors = 0;
             Errors = 0;
             LastClearedRecord = 0;
+            LastClearedAlarmNum = 0;
+            LastDispenseConfirmation_per = 0;
             LastDispenseCycle = 0;
             LastDispenseVol_uL = 0;
             LastRecipeNum = 0;

@@ -15,6 +15,7 @@ namespace GALRAVIO.Views
     {
         ManualResetEvent _delayMSE;
         Func<bool> TBDelay;
+        volatile int _keystroke;
         public ConcnCoeffsEntry2()
         {
             InitializeComponent();
@@ -49,11 +50,14 @@ namespace GALRAVIO.Views
                 // signal before Reset clears it again.
                 Thread.Sleep(20);
                 _delayMSE.Reset();
+                // A wait that started too late to see the signal is silenced by the keystroke
+                // count: only the wait of the newest keystroke fires.
+                var keystroke = ++_keystroke;
                 // Each keystroke queues a 300 ms wait on a pool thread. Only a wait that runs out
                 // without the event being set raises the notification.
                 TBDelay.BeginInvoke(res =>
                 {
-                    if (TBDelay.EndInvoke(res))
+                    if (TBDelay.EndInvoke(res) && keystroke == _keystroke)
                     {
                         // The callback runs off the UI thread, so the notification is marshalled
                         // back through the dispatcher before DataContext is read.

@@ -35,6 +35,7 @@ namespace GALRAVIO.Views
 
         ManualResetEvent _delayMSE;
         Func<bool> TBDelay;
+        volatile int _keystroke;
         private DelegateCommand mOnUndoRowButtonClick;
         private DelegateCommand mOnDeleteRowButtonClick;
         private DelegateCommand mOnOverwriteRowRIButtonClick;
@@ -265,17 +266,19 @@ namespace GALRAVIO.Views
                     // Debounce step. Setting the event releases any wait still running from an
                     // earlier keystroke, so that wait reports no pause. The 20 ms sleep, on the UI
                     // thread, gives that waiter time to see the signal before Reset clears it for
-                    // the new wait.
+                    // the new wait. A wait that started too late to see the signal is silenced by the
+                    // keystroke count, shared by both boxes: only the newest keystroke's wait fires.
                     _delayMSE.Set();
                     Thread.Sleep(20);
                     _delayMSE.Reset();
+                    var keystroke = ++_keystroke;
                     // The 300 ms wait runs on a thread-pool thread through the delegate's
                     // BeginInvoke. The notification is then sent back to the UI thread through the
                     // dispatcher. For example, with keystrokes at 0, 100 and 250 ms, only the wait
                     // started at 250 ms completes, and it fires at about 550 ms.
                     TBDelay.BeginInvoke((res) =>
                     {
-                        if (TBDelay.EndInvoke(res) != false)
+                        if (TBDelay.EndInvoke(res) != false && keystroke == _keystroke)
                         {
                             Application.Current.Dispatcher.Invoke(new ActionToRunWhenUserStopstyping(FireRegisterValueChanged));
                         }
@@ -295,8 +298,8 @@ namespace GALRAVIO.Views
             if (dataContext != null)
             {
                 dataContext.UpdateRowVisibility();
+                Mediator.NotifyColleagues("NewGalravioRegisterNeedsClearing", dataContext.RI);
             }
-            Mediator.NotifyColleagues("NewGalravioRegisterNeedsClearing", ((ConcentrationEntry)this.DataContext).RI);
         }
         private void TxtCONCNRegValue_TextChanged(object sender, TextChangedEventArgs e)
         {
@@ -309,9 +312,10 @@ namespace GALRAVIO.Views
                     _delayMSE.Set();
                     Thread.Sleep(20);
                     _delayMSE.Reset();
+                    var keystroke = ++_keystroke;
                     TBDelay.BeginInvoke((res) =>
                     {
-                        if (TBDelay.EndInvoke(res) != false)
+                        if (TBDelay.EndInvoke(res) != false && keystroke == _keystroke)
                         {
                             Application.Current.Dispatcher.Invoke(new ActionToRunWhenUserStopstyping(FireCONCNRegisterValueChanged));
                         }
@@ -329,8 +333,8 @@ namespace GALRAVIO.Views
             if (dataContext != null)
             {
                 dataContext.UpdateRowVisibility();
+                Mediator.NotifyColleagues("NewGalravioRegisterNeedsClearing", dataContext.Concentration);
             }
-            Mediator.NotifyColleagues("NewGalravioRegisterNeedsClearing", ((ConcentrationEntry)this.DataContext).Concentration);
         }
 
         /// <summary>

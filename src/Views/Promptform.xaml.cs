@@ -59,10 +59,10 @@ namespace GALRAVIO.Views
 
         #region dependancy properties
         /// <summary>
-        /// Registered under the name "LeftButtonBind" with type Button, while the wrapper of that
-        /// name exposes string.
+        /// Registered under the name "LeftButtonBind"; a string set or bound here labels the left
+        /// button.
         /// </summary>
-        public static readonly DependencyProperty ButtonTest = DependencyProperty.Register("LeftButtonBind", typeof(Button), typeof(UserPrompt),
+        public static readonly DependencyProperty ButtonTest = DependencyProperty.Register("LeftButtonBind", typeof(string), typeof(UserPrompt),
                             new PropertyMetadata(null, ButtonTestPropertyChanged));
 
         public static readonly RoutedEvent PreviewArtistLinkClickedEvent =
@@ -97,20 +97,20 @@ namespace GALRAVIO.Views
             set { btnCancel = value; }
         }
 
-        /// <summary>
-        /// Reads and writes the TextLabel2 property rather than the ButtonTest one, so changing
-        /// this alters the second text line.
-        /// </summary>
         public string LeftButtonBind
         {
-            get { return (string)GetValue(UserPromptTextLabel2Property); }
-            set { SetValue(UserPromptTextLabel2Property, value); }
+            get { return (string)GetValue(ButtonTest); }
+            set { SetValue(ButtonTest, value); }
         }
 
 
         private static void ButtonTestPropertyChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
-            return;
+            var p = d as UserPrompt;
+            if (p != null)
+            {
+                p.LeftButtonLabel = (string)e.NewValue;
+            }
         }
 
 
