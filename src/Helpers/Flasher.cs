@@ -476,6 +476,8 @@ namespace GALRAVIO.Helpers
                             }
 
                         }
+                        else
+                            return (UInt16)PumpInformationViewModel.ReturnCodes.ST_RET_COMM_ERROR;
 
                         Sent += chunkSize;
                         chunkIndex += chunkSize;
@@ -494,6 +496,8 @@ namespace GALRAVIO.Helpers
                     SegmentBuffer = new byte[(int)512000];
 
                 }
+                else
+                    return (UInt16)PumpInformationViewModel.ReturnCodes.ST_RET_COMM_ERROR;
             
             }
             catch (SocketException)

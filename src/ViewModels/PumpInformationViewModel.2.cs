@@ -65,6 +65,8 @@ namespace GALRAVIO.ViewModels
                     return;
                 }
 
+                try
+                {
                 object packet = null;
 
                 byte[] buf = null;
@@ -552,6 +554,13 @@ namespace GALRAVIO.ViewModels
                                         }
                                     }
                                 }
+                                else
+                                {
+                                    // a request that did not go out is sent again, as a bad reply is; after the last try the load ends incomplete
+                                    needs_retry = retry_count < MAX_MESSAGE_RETRIES;
+                                    isDone = !needs_retry;
+                                    advance = false;
+                                }
 
                                 if (advance)
                                 {
@@ -715,8 +724,11 @@ namespace GALRAVIO.ViewModels
                 {
                     e.Result = "Error getting trace info";
                 }
-
+                }
+                finally
+                {
                 CommunicationsInterface.ClientDirectClose(clientConnection);
+                }
             };
 
             worker.ProgressChanged += (sender, e) =>
