@@ -38,19 +38,21 @@ namespace GALRAVIO.Views
       TimeSpan runTime = new TimeSpan(diff);
 
       // Seconds past the last second already counted; TCC_RunningSeconds is only advanced inside
-      // the dispatched delegate, so several timer callbacks can see the same value until the UI
-      // thread catches up.
+      // the dispatched delegate, so a callback that comes while that delegate is still queued
+      // does nothing.
       double ticks = runTime.TotalSeconds - TCC_RunningSeconds;
 
       if (ticks < 1) { return; } //not enough time has elapsed yet
+      if (TempCompTimer_Tick_Inprocess) { return; }
+      TempCompTimer_Tick_Inprocess = true;
 
       // Elapsed time is measured from TempCompTimer_Start, which only moves here, so a wall-clock
       // jump or a gap of more than 10000 s since the last counted second restarts the time base
       // instead of treating it as one huge step.
       if (ticks > 10000)
       {
-        //no more than 10000 seconds may have elapsed, restart the time base
-        TempCompTimer_Start = DateTime.Now;
+        //no more than 10000 seconds may have elapsed, restart the time base at the seconds counted
+        TempCompTimer_Start = DateTime.Now.AddSeconds(-TCC_RunningSeconds);
         // Setting the count to 10000, at or above any interval below 10000, makes the next
         // comparison with TempCompTimer_Interval due at once, so a sample is taken right after the
         // time base restarts.
@@ -126,6 +128,7 @@ namespace GALRAVIO.Views
         // One counted second is added per dispatched tick, in both live and replay mode, even when
         // no point was saved.
         TCC_RunningSeconds = TCC_RunningSeconds + 1;
+        TempCompTimer_Tick_Inprocess = false;
       }
       );
     }

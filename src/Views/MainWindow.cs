@@ -84,16 +84,15 @@ namespace GALRAVIO.Views
                     var _plotPoint = TempComp_PlotPoints.GetAt(i);
                     TempComp_PlotPoints_Working.Add(_plotPoint);
                     PointList.Add(_plotPoint.Temp, _plotPoint.RI_raw);
-                    // The else-if means one point moves either the minimum or the maximum, not
-                    // both. After the reset sentinels (120 and -20) the first point only sets the
-                    // minimum.
+                    // Minimum and maximum are tested apart, so after the reset sentinels (120 and
+                    // -20) the first point sets both.
                     if (_plotPoint.Temp < TempAxis_Mininum)
                     {
                         // The axis limits are padded by 0.1 degree and 0.00001 RI so the extreme
                         // point does not sit on the chart edge.
                         TempAxis_Mininum = _plotPoint.Temp - .1f;
                     }
-                    else if (_plotPoint.Temp > TempAxis_Maximum)
+                    if (_plotPoint.Temp > TempAxis_Maximum)
                     {
                         TempAxis_Maximum = _plotPoint.Temp + .1f;
                     }
@@ -101,7 +100,7 @@ namespace GALRAVIO.Views
                     {
                         RIAxis_Mininum = _plotPoint.RI_raw - .00001;
                     }
-                    else if (_plotPoint.RI_raw > RIAxis_Maximum)
+                    if (_plotPoint.RI_raw > RIAxis_Maximum)
                     {
                         RIAxis_Maximum = _plotPoint.RI_raw + .00001;
                     }
@@ -195,14 +194,13 @@ namespace GALRAVIO.Views
                 tmp_fitPoints2ndOrder1 = coeff[1];
 
                 //temperature is offset by 20: -20 to +100
-                xPolyFitLineValues = new double[DEFAULT_RTGRAPH_TICK_RATE_MS];
-                yPolyFitLineValues = new double[DEFAULT_RTGRAPH_TICK_RATE_MS];
+                xPolyFitLineValues = new double[101];
+                yPolyFitLineValues = new double[101];
                 // The curve is sampled in steps of one hundredth of the temperature span. For axes
-                // 20 to 30 the step is 0.1 degree. The sample count is
-                // DEFAULT_RTGRAPH_TICK_RATE_MS, so the curve reaches the maximum only when that
-                // count is 101.
+                // 20 to 30 the step is 0.1 degree. The 101 samples run from the minimum to the
+                // maximum.
                 double _dSecondOrderGraphXstep = (_dTempAxisMaximum - _dTempAxisMinimum) / 100;
-                for (int i = 0; i < DEFAULT_RTGRAPH_TICK_RATE_MS; i++)
+                for (int i = 0; i < 101; i++)
                 {
                     xPolyFitLineValues[i] = _dTempAxisMinimum - 20 + _dSecondOrderGraphXstep * i;
                 }
@@ -580,14 +578,14 @@ namespace GALRAVIO.Views
                 var _t = GenerateCoeff_Duration.Text;
                 int _i = int.Parse(_t);
                 // Duration is entered in hours and stored in seconds: 2 becomes 7200, and 0 is
-                // treated as 1 hour. A parse failure stores 1.
+                // treated as 1 hour. A parse failure stores 1 hour too.
                 if (_i == 0) _i = 1; //Change from 0 to 1 Hours.
                 _VM.Duration = (uint)(_i * 60 * 60);
                 Logging.Info("GetTempComp_Duration() val=" + _t + " hours,  " + (_i * 60 * 60) + " secs.");
             }
             catch (Exception ex)
             {
-                _VM.Duration = 1;
+                _VM.Duration = 60 * 60;
                 if (Logging.IfLogging()) Logging.Error("GetTempComp_Duration() Exception: " + ex.Message);
             }
         }
@@ -695,7 +693,8 @@ namespace GALRAVIO.Views
                         if (_items.Count() >= 4 && !_data)
                         {
                             // A sample is stored only when the next data row arrives, so each row
-                            // is committed one step late. The final row is added after the loop.
+                            // is committed one step late. The final row is added after the loop,
+                            // with the same range check.
                             if (_b_newData)
                             {
                                 //store last previous complete sample before new sample comes in.
@@ -707,7 +706,7 @@ namespace GALRAVIO.Views
                                     {
                                         _dMinTemp = _tc - .1f;
                                     }
-                                    else if (_tc > _dMaxTemp)
+                                    if (_tc > _dMaxTemp)
                                     {
                                         _dMaxTemp = _tc + .1f;
                                     }
@@ -715,7 +714,7 @@ namespace GALRAVIO.Views
                                     {
                                         _dMinRIPts = _ri - .00001;
                                     }
-                                    else if (_ri > _dMaxRIPts)
+                                    if (_ri > _dMaxRIPts)
                                     {
                                         _dMaxRIPts = _ri + .00001;
                                     }
@@ -756,7 +755,8 @@ namespace GALRAVIO.Views
                     throw new System.Exception("Parse");
                 }
                 //store last previous complete sample
-                TempComp_PlotPoints.Add(_tc, _ri, 0, _rtc);
+                if (RangeCheck(_tc, _ri))
+                    TempComp_PlotPoints.Add(_tc, _ri, 0, _rtc);
                 // Graphing is queued on the dispatcher, so it runs after the axis limits below
                 // have been set.
                 this.Dispatcher.BeginInvoke(new Action(() =>
@@ -876,7 +876,7 @@ namespace GALRAVIO.Views
                     while ((_ln = file.ReadLine()) != null)
                     {
                         String[] _items = _ln.Split(Utility.Separator[0]);
-                        if (_items.Count() >= 6)
+                        if (_items.Count() >= 7)
                         {
                             //new Sample
                             int _ival;
@@ -921,6 +921,8 @@ namespace GALRAVIO.Views
                 catch (System.Exception funcEx)
                 {
                     Logging.Info("Read Data file Exception: " + funcEx.Message);
+                    MessageBox.Show("Exception: File read error! '" + openFile + "'\n" + funcEx.Message, "File Error", MessageBoxButton.OK, MessageBoxImage.Hand);
+                    return;
                 }
             }
 
