@@ -60,6 +60,8 @@ namespace GALRAVIO.Views
 
         private readonly Mutex CSVRecording_mutex = new Mutex();
 
+        private System.Threading.Tasks.Task CSVRecording_task = System.Threading.Tasks.Task.CompletedTask;
+
         private bool flip = true;
 
         private string[] trace_values = new string[4];

@@ -154,12 +154,12 @@ namespace GALRAVIO.Views
         }
 
         /// <summary>
-        /// The X position is relative to the window, not the chart. The cursor commands later turn
-        /// it into a time through series 0.
+        /// The X position is relative to the chart. The cursor commands later turn it into a time
+        /// through series 0.
         /// </summary>
         private void ProfilingTeeChart_MouseRightButtonDown(object sender, MouseButtonEventArgs e)
         {
-            mouseXValue = e.GetPosition(this).X;
+            mouseXValue = e.GetPosition(ProfilingTeeChart).X;
         }
 
         public void ProfilingTeeChart_MouseMove(object sender, MouseEventArgs e)

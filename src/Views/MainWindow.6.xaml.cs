@@ -536,9 +536,8 @@ namespace GALRAVIO.Views
                 double tempMax = tempAxis.CalcPosPoint(tempAxis.Chart.Zoom.y0);
                 double tempMin = tempAxis.CalcPosPoint(tempAxis.Chart.Zoom.y1);
 
-                // SetMinMax is called with the maximum first, matching how tempMax and tempMin
-                // were read.
-                tempAxis.SetMinMax(tempMax, tempMin);
+                // SetMinMax takes the minimum first.
+                tempAxis.SetMinMax(tempMin, tempMax);
 
                 if (_VM.ManualRealtimeRefreshRate)
                 {

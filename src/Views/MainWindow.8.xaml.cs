@@ -490,7 +490,7 @@ namespace GALRAVIO.Views
                             shouldRefresh = true;
                             int nextIndex = _stitchIndexes[i].ToList().IndexOf(seriesIndex);
 
-                            if ((nextIndex >= 0) && (points.YValues.Count >= nextIndex)
+                            if ((nextIndex >= 0) && (points.YValues.Count > nextIndex)
                                         && _stitchIndexes[i].ToArray().Contains(plotPoints[i].Key))
                             {
                                 points.YValues[nextIndex] = queuedPoint;
@@ -565,14 +565,15 @@ namespace GALRAVIO.Views
                                     mWriteToCSVExceptionMsg = "";
                                 }
                                 fname = _VM.CSVRecordingFilename;
-                                new System.Threading.Thread(() =>
+                                csvLine.Append("\r\n");
+                                string line = csvLine.ToString();
+                                // Each line is written after the one before it, so the rows keep their order.
+                                CSVRecording_task = CSVRecording_task.ContinueWith(t =>
                                 {
-                                    csvLine.Append("\r\n");
                                     CSVRecording_mutex.WaitOne();
-                                    string line = csvLine.ToString();
                                     WriteToCSV(fname, line);
                                     CSVRecording_mutex.ReleaseMutex();
-                                }).Start();
+                                });
                                 RecordWriteCount = 0;
                             }
                             RecordWriteCount++;

@@ -430,6 +430,7 @@ namespace GALRAVIO.Views
             }
             catch (System.FormatException)
             {
+                Mediator.NotifyColleagues("ShowFileImportError", path);
                 return;
             }
 
@@ -478,12 +479,12 @@ namespace GALRAVIO.Views
             // write out to csv file
             try
             {
-                // The second argument opens the file in append mode, so saving to an existing file
-                // adds a new header and block after the old content.
-                using (StreamWriter outputFile = new StreamWriter(path, true))
+                // The second argument opens the file to overwrite, so saving to an existing file
+                // replaces its old content.
+                using (StreamWriter outputFile = new StreamWriter(path, false))
                 {
                     StringBuilder sb = new StringBuilder();
-                    sb.AppendLine("Pixel,DarkRead,LightRead,Delta,AirSensorRead,TIR,TIR_FirstD");
+                    sb.AppendLine("Pixel,DarkRead,LightRead,Delta,AirSensorRead,TIR,TIR_FirstD".Replace(",", Utility.Separator));
                     // Rows are written for pixels 0 to 127. Each of the pump's six series must
                     // hold at least 128 values, or the indexing throws and the save-error notice
                     // is sent instead.
@@ -500,7 +501,7 @@ namespace GALRAVIO.Views
                             buff = buff + CurvesTeeChart.Series[offset + j].YValues.Value[i].ToString() + Utility.Separator;
                         }
                         // Curve rows are numbered from 0, while TIRSaveFile numbers rows from 1.
-                        sb.AppendLine(i.ToString() + ", " + buff);
+                        sb.AppendLine(i.ToString() + Utility.Separator + " " + buff);
                     }
 
                     outputFile.WriteLine(sb.ToString());
@@ -564,6 +565,7 @@ namespace GALRAVIO.Views
             }
             catch (System.FormatException)
             {
+                Mediator.NotifyColleagues("ShowFileImportError", path);
                 return;
             }
 
@@ -605,9 +607,9 @@ namespace GALRAVIO.Views
             // write out to csv file
             try
             {
-                // This also appends rather than overwrites, and it needs at least 128 TIR values
+                // This also overwrites rather than appends, and it needs at least 128 TIR values
                 // in the series.
-                using (StreamWriter outputFile = new StreamWriter(path, true))
+                using (StreamWriter outputFile = new StreamWriter(path, false))
                 {
                     StringBuilder sb = new StringBuilder();
                     sb.AppendLine("Pixel" + Utility.Separator + "TIR");
@@ -673,8 +675,8 @@ namespace GALRAVIO.Views
                 item_A.Click += (o, a) =>
                 {
                     CurvesLoadFile(filenames[0], "A");
-                    // The chart's original context menu is restored only when one of the two items
-                    // is clicked.
+                    // The chart's original context menu is restored when an item is clicked, and
+                    // when the menu closes without a choice.
                     chart.ContextMenu = prev_contextmenu;
                 };
                 menu.Items.Add(item_A);
@@ -687,6 +689,7 @@ namespace GALRAVIO.Views
                     chart.ContextMenu = prev_contextmenu;
                 };
                 menu.Items.Add(item_B);
+                menu.Closed += (o, a) => chart.ContextMenu = prev_contextmenu;
 
                 // The temporary menu is assigned and opened straight away, so it appears at the
                 // drop without a right-click.
@@ -700,9 +703,9 @@ namespace GALRAVIO.Views
         public double curvesmouseXValue;
         private void CurvesTeeChart_MouseRightButtonDown(object sender, MouseButtonEventArgs e)
         {
-            // The position is taken relative to the window, not the chart, so it is in window
-            // coordinates.
-            this.curvesmouseXValue = e.GetPosition(this).X;
+            // The position is taken relative to the chart clicked, as the cursor's conversion to
+            // an x value expects.
+            this.curvesmouseXValue = e.GetPosition((IInputElement)sender).X;
         }
 
         public double curvescursorXValue;
@@ -746,6 +749,7 @@ namespace GALRAVIO.Views
 
         private uint TCC_RunningSeconds = 0; 
         private bool TempCompGraphTimer_Tick_Inprocess = false;
+        private bool TempCompTimer_Tick_Inprocess = false;
         private int TempCompTimer_TickCount;
         private bool m_bKillTempCompGraphTimer;
 
