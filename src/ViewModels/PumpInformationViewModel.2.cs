@@ -793,10 +793,12 @@ namespace GALRAVIO.ViewModels
                 if (IsB(param)) ProfileCanLoadB = true; else ProfileCanLoadA = true;
                 CommandManager.InvalidateRequerySuggested();
 
-                if (e.Result != null)
+                // A throw in the load is reported with its message; reading e.Result would rethrow it.
+                var result = e.Error != null ? e.Error.Message : e.Result;
+                if (result != null)
                 {
-                    Logging.Error("Error loading profile data: " + e.Result);
-                    ShowMessage("Unable to load the profile: " + e.Result);
+                    Logging.Error("Error loading profile data: " + result);
+                    ShowMessage("Unable to load the profile: " + result);
                 }
                 else
                 {
