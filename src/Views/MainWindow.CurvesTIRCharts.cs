@@ -208,21 +208,21 @@ namespace GALRAVIO.Views
 
       if (((PumpInformationViewModel)this.DataContext).CurvesShowCursor)
       {
-        double xValueExample = curvescursorXValue;
+        double cursorValue = curvescursorXValue;
         // The label shows the cursor x rounded to a whole pixel, e.g. 63.6 shows as " Curves A
         // (64): ".
-        string strRIText = " Curves A" + string.Format(" ({0}): ", xValueExample.ToString("0"));
-        string strTempText = " Curves B" + string.Format(" ({0}): ", xValueExample.ToString("0"));
+        string labelA = " Curves A" + string.Format(" ({0}): ", cursorValue.ToString("0"));
+        string labelB = " Curves B" + string.Format(" ({0}): ", cursorValue.ToString("0"));
 
         if (((PumpInformationViewModel)this.DataContext).CurvesShownA && CurvesTeeChart.Series[0].Count > 1)
         {
           g.Font.Color = System.Windows.Media.Colors.White;
-          g.RotateLabel(CurvesTeeChart.Chart.ChartRect.Left, CurvesTeeChart.Chart.ChartRect.Top + 5, strRIText, 0);
+          g.RotateLabel(CurvesTeeChart.Chart.ChartRect.Left, CurvesTeeChart.Chart.ChartRect.Top + 5, labelA, 0);
         }
         if (((PumpInformationViewModel)this.DataContext).CurvesShownB && CurvesTeeChart.Series[6].Count > 1)
         {
           g.Font.Color = System.Windows.Media.Colors.White;
-          g.RotateLabel(CurvesTeeChart.Chart.ChartRect.Left, CurvesTeeChart.Chart.ChartRect.Top + g.MeasureString(g.Font, strTempText).Height + 5, strTempText, 0);
+          g.RotateLabel(CurvesTeeChart.Chart.ChartRect.Left, CurvesTeeChart.Chart.ChartRect.Top + g.MeasureString(g.Font, labelB).Height + 5, labelB, 0);
         }
 
         double v = 0;
@@ -252,34 +252,34 @@ namespace GALRAVIO.Views
               // Each value is placed just after the text written so far, measured with the current
               // font; the text is extended after drawing so the next value starts where this one
               // ends.
-              g.RotateLabel(CurvesTeeChart.Chart.ChartRect.Left + g.MeasureString(g.Font, strRIText).Width, CurvesTeeChart.Chart.ChartRect.Top + 5, v.ToString("G4"), 0);
+              g.RotateLabel(CurvesTeeChart.Chart.ChartRect.Left + g.MeasureString(g.Font, labelA).Width, CurvesTeeChart.Chart.ChartRect.Top + 5, v.ToString("G4"), 0);
 
-              strRIText = strRIText + v.ToString("G4");
+              labelA = labelA + v.ToString("G4");
 
               // A comma follows every value but the last of a group (series 5 for A, 11 for B).
               if (i < 5)
               {
                 g.Font.Color = System.Windows.Media.Colors.White;
-                g.RotateLabel(CurvesTeeChart.Chart.ChartRect.Left + g.MeasureString(g.Font, strRIText).Width, CurvesTeeChart.Chart.ChartRect.Top + 5, ", ", 0);
-                strRIText = strRIText + ", ";
+                g.RotateLabel(CurvesTeeChart.Chart.ChartRect.Left + g.MeasureString(g.Font, labelA).Width, CurvesTeeChart.Chart.ChartRect.Top + 5, ", ", 0);
+                labelA = labelA + ", ";
               }
             }
             if (i >= 6 && i <= 11 && CurvesTeeChart.Series[i].Visible)
             {
               g.Font.Color = CurvesTeeChart.Series[i].Color;
               v = InterpolateLineSeries(CurvesTeeChart.Series[i] as Steema.TeeChart.WPF.Styles.FastLine, curvescursorXValue);
-              g.RotateLabel(CurvesTeeChart.Chart.ChartRect.Left + g.MeasureString(g.Font, strTempText).Width,
-                CurvesTeeChart.Chart.ChartRect.Top + g.MeasureString(g.Font, strTempText).Height + 5, v.ToString("G4"), 0);
+              g.RotateLabel(CurvesTeeChart.Chart.ChartRect.Left + g.MeasureString(g.Font, labelB).Width,
+                CurvesTeeChart.Chart.ChartRect.Top + g.MeasureString(g.Font, labelB).Height + 5, v.ToString("G4"), 0);
 
-              strTempText = strTempText + v.ToString("G4");
+              labelB = labelB + v.ToString("G4");
 
               if (i < 11)
               {
                 g.Font.Color = System.Windows.Media.Colors.White;
-                g.RotateLabel(CurvesTeeChart.Chart.ChartRect.Left + g.MeasureString(g.Font, strTempText).Width,
-                  CurvesTeeChart.Chart.ChartRect.Top + g.MeasureString(g.Font, strTempText).Height + 5, ", ", 0);
+                g.RotateLabel(CurvesTeeChart.Chart.ChartRect.Left + g.MeasureString(g.Font, labelB).Width,
+                  CurvesTeeChart.Chart.ChartRect.Top + g.MeasureString(g.Font, labelB).Height + 5, ", ", 0);
 
-                strTempText = strTempText + ", ";
+                labelB = labelB + ", ";
               }
             }
           }
@@ -461,19 +461,19 @@ namespace GALRAVIO.Views
 
       if (((PumpInformationViewModel)this.DataContext).CurvesShowCursor)
       {
-        double xValueExample = curvescursorXValue;
-        string strRIText = " TIR A" + string.Format(" ({0}): ", xValueExample.ToString("0"));
-        string strTempText = " TIR B" + string.Format(" ({0}): ", xValueExample.ToString("0"));
+        double cursorValue = curvescursorXValue;
+        string labelA = " TIR A" + string.Format(" ({0}): ", cursorValue.ToString("0"));
+        string labelB = " TIR B" + string.Format(" ({0}): ", cursorValue.ToString("0"));
 
         if (((PumpInformationViewModel)this.DataContext).CurvesShownA && TIRTeeChart.Series[0].Count > 1)
         {
           g.Font.Color = System.Windows.Media.Colors.White;
-          g.RotateLabel(TIRTeeChart.Chart.ChartRect.Left, TIRTeeChart.Chart.ChartRect.Top + 5, strRIText, 0);
+          g.RotateLabel(TIRTeeChart.Chart.ChartRect.Left, TIRTeeChart.Chart.ChartRect.Top + 5, labelA, 0);
         }
         if (((PumpInformationViewModel)this.DataContext).CurvesShownB && TIRTeeChart.Series[1].Count > 1)
         {
           g.Font.Color = System.Windows.Media.Colors.White;
-          g.RotateLabel(TIRTeeChart.Chart.ChartRect.Left, TIRTeeChart.Chart.ChartRect.Top + g.MeasureString(g.Font, strTempText).Height + 5, strTempText, 0);
+          g.RotateLabel(TIRTeeChart.Chart.ChartRect.Left, TIRTeeChart.Chart.ChartRect.Top + g.MeasureString(g.Font, labelB).Height + 5, labelB, 0);
         }
 
         double v = 0;
@@ -496,18 +496,18 @@ namespace GALRAVIO.Views
             {
               g.Font.Color = TIRTeeChart.Series[i].Color;
               v = InterpolateLineSeries(TIRTeeChart.Series[i] as Steema.TeeChart.WPF.Styles.FastLine, curvescursorXValue);
-              g.RotateLabel(TIRTeeChart.Chart.ChartRect.Left + g.MeasureString(g.Font, strRIText).Width, TIRTeeChart.Chart.ChartRect.Top + 5, v.ToString("G4"), 0);
+              g.RotateLabel(TIRTeeChart.Chart.ChartRect.Left + g.MeasureString(g.Font, labelA).Width, TIRTeeChart.Chart.ChartRect.Top + 5, v.ToString("G4"), 0);
 
-              strRIText = strRIText + v.ToString("G4");
+              labelA = labelA + v.ToString("G4");
             }
             else if (i == 1 && TIRTeeChart.Series[i].Visible)
             {
               g.Font.Color = TIRTeeChart.Series[i].Color;
               v = InterpolateLineSeries(TIRTeeChart.Series[i] as Steema.TeeChart.WPF.Styles.FastLine, curvescursorXValue);
-              g.RotateLabel(TIRTeeChart.Chart.ChartRect.Left + g.MeasureString(g.Font, strTempText).Width,
-                TIRTeeChart.Chart.ChartRect.Top + g.MeasureString(g.Font, strTempText).Height + 5, v.ToString("G4"), 0);
+              g.RotateLabel(TIRTeeChart.Chart.ChartRect.Left + g.MeasureString(g.Font, labelB).Width,
+                TIRTeeChart.Chart.ChartRect.Top + g.MeasureString(g.Font, labelB).Height + 5, v.ToString("G4"), 0);
 
-              strTempText = strTempText + v.ToString("G4");
+              labelB = labelB + v.ToString("G4");
             }
           }
         }

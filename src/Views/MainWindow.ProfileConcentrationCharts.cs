@@ -221,8 +221,7 @@ namespace GALRAVIO.Views
 			{
                 // Reparsing and reformatting with default double formatting removes any formatting
                 // the axis applied to the label text.
-                double labelText = Double.Parse(e.LabelText);
-                e.LabelText = labelText.ToString();
+                e.LabelText = Double.Parse(e.LabelText).ToString();
 			}
 		}
 		
@@ -315,11 +314,11 @@ namespace GALRAVIO.Views
 
             // 1% headroom on the concentration axis; a range of 0 to 50 gives 0.5, so the axis
             // runs -0.5 to 50.5. The RI axis gets a fixed 0.02 on each side.
-            double margin = (double)(yMax - yMin) / 100;
-            ConcentrationTeeChart.Axes.Left.Minimum = (double)yMin - margin;
-            ConcentrationTeeChart.Axes.Left.Maximum = (double)yMax + margin;
-            ConcentrationTeeChart.Axes.Bottom.Minimum = (double)xMin - 0.02;
-            ConcentrationTeeChart.Axes.Bottom.Maximum = (double)xMax + 0.02;
+            double margin = (yMax - yMin) / 100;
+            ConcentrationTeeChart.Axes.Left.Minimum = yMin - margin;
+            ConcentrationTeeChart.Axes.Left.Maximum = yMax + margin;
+            ConcentrationTeeChart.Axes.Bottom.Minimum = xMin - 0.02;
+            ConcentrationTeeChart.Axes.Bottom.Maximum = xMax + 0.02;
         }
         private void ConcnConvRemove(object arg)
         {
@@ -507,30 +506,30 @@ namespace GALRAVIO.Views
             ConcentrationTeeChart.Series[0].Visible = true;
             ConcentrationTeeChart.Series[0].CheckDataSource();
 
-            // Per the code, column 0 gives the largest temperature for the X range; column 1 gives
-            // both the lowest (TempMin) and highest (RIMin) RI for the Y range. 65535 entries are
+            // Column 0 gives the largest temperature for the X range; column 1 gives
+            // both the lowest (RIMin) and highest (RIMax) RI for the Y range. 65535 entries are
             // skipped.
             float TempMax = 0;
-            float TempMin = 1.6f;
-            float RIMin = 1.2f;
+            float RIMin = 1.6f;
+            float RIMax = 1.2f;
 
             // Reads a fixed 30 rows, so the "conversion" table needs at least 30 rows holding
             // float values or the indexing and casts throw.
             for (int i = 0; i < 30; ++i)
             {
-                float ConcMax = (float)dataSet.Tables["conversion"].Rows[i][0];
-                float ConcMin = (float)dataSet.Tables["conversion"].Rows[i][1];
-                if (ConcMax != 65535)
+                float Temp = (float)dataSet.Tables["conversion"].Rows[i][0];
+                float RI = (float)dataSet.Tables["conversion"].Rows[i][1];
+                if (Temp != 65535)
                 {
-                    if (ConcMax > TempMax)
-                        TempMax = ConcMax;
+                    if (Temp > TempMax)
+                        TempMax = Temp;
                 }
-                if (ConcMin != 65535)
+                if (RI != 65535)
                 {
-                    if (ConcMin < TempMin)
-                        TempMin = ConcMin;
-                    if (ConcMin > RIMin)
-                        RIMin = ConcMin;
+                    if (RI < RIMin)
+                        RIMin = RI;
+                    if (RI > RIMax)
+                        RIMax = RI;
                 }
 
             }
@@ -538,8 +537,8 @@ namespace GALRAVIO.Views
             // widened by RIStep at each end.
             ConcentrationTeeChart.Axes.Bottom.Minimum = -1;
             ConcentrationTeeChart.Axes.Bottom.Maximum = TempMax + 1;
-            ConcentrationTeeChart.Axes.Left.Minimum = TempMin - RIStep;
-            ConcentrationTeeChart.Axes.Left.Maximum = RIMin + RIStep;
+            ConcentrationTeeChart.Axes.Left.Minimum = RIMin - RIStep;
+            ConcentrationTeeChart.Axes.Left.Maximum = RIMax + RIStep;
         }
         void TempCompChartRemove(Object arg)
         {

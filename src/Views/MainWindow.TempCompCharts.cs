@@ -139,13 +139,13 @@ namespace GALRAVIO.Views
 
             if (GALRAVIO.Properties.Settings.Default.WhiteTeeChart)
             {
-                PointList.Color = ColorFromMediaColor(System.Drawing.Color.Black);
-                PointList.Pointer.Color = ColorFromMediaColor(System.Drawing.Color.Black);
+                PointList.Color = MediaColorFromDrawingColor(System.Drawing.Color.Black);
+                PointList.Pointer.Color = MediaColorFromDrawingColor(System.Drawing.Color.Black);
             }
             else
             {
-                PointList.Color = ColorFromMediaColor(System.Drawing.Color.Yellow);
-                PointList.Pointer.Color = ColorFromMediaColor(System.Drawing.Color.Yellow);
+                PointList.Color = MediaColorFromDrawingColor(System.Drawing.Color.Yellow);
+                PointList.Pointer.Color = MediaColorFromDrawingColor(System.Drawing.Color.Yellow);
             }
             PointList.Pointer.Style = PointerStyles.Circle;
             PointList.LinePen.Visible = false;
@@ -243,8 +243,8 @@ namespace GALRAVIO.Views
 
             PointListLineResidual = new Points(FirstOrderResidualTeeChart.Chart);
 
-            PointListLineResidual.Color = ColorFromMediaColor(System.Drawing.Color.LightSkyBlue);
-            PointListLineResidual.Pointer.Color = ColorFromMediaColor(System.Drawing.Color.LightSkyBlue);
+            PointListLineResidual.Color = MediaColorFromDrawingColor(System.Drawing.Color.LightSkyBlue);
+            PointListLineResidual.Pointer.Color = MediaColorFromDrawingColor(System.Drawing.Color.LightSkyBlue);
             PointListLineResidual.Pointer.Style = PointerStyles.Circle;
             PointListLineResidual.LinePen.Visible = false;
             PointListLineResidual.Pointer.HorizSize = 2;
@@ -342,8 +342,8 @@ namespace GALRAVIO.Views
 
             PointListPolyResidual = new Points(SecondOrderResidualTeeChart.Chart);
 
-            PointListPolyResidual.Color = ColorFromMediaColor(System.Drawing.Color.LawnGreen);
-            PointListPolyResidual.Pointer.Color = ColorFromMediaColor(System.Drawing.Color.LawnGreen);
+            PointListPolyResidual.Color = MediaColorFromDrawingColor(System.Drawing.Color.LawnGreen);
+            PointListPolyResidual.Pointer.Color = MediaColorFromDrawingColor(System.Drawing.Color.LawnGreen);
             PointListPolyResidual.Pointer.Style = PointerStyles.Circle;
             PointListPolyResidual.LinePen.Visible = false;
             PointListPolyResidual.Pointer.HorizSize = 2;
@@ -352,7 +352,7 @@ namespace GALRAVIO.Views
             PointListPolyResidual.Pointer.Pen.Visible = false;
         }
         
-        private System.Windows.Media.Color ColorFromMediaColor(System.Drawing.Color clr)
+        private System.Windows.Media.Color MediaColorFromDrawingColor(System.Drawing.Color clr)
         {
             return System.Windows.Media.Color.FromArgb(clr.A, clr.R, clr.G, clr.B);
         }
