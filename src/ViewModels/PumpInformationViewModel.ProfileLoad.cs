@@ -218,8 +218,6 @@ namespace GALRAVIO.ViewModels
                         Len = Utility.ByteArrayToStructure(buf, ref packet, ID, typeof (SerialReplyMessageHeader));
                         ID += Len;
 
-                        var header = (SerialReplyMessageHeader) packet;
-
                         Len = Utility.ByteArrayToStructure(buf, ref packet, ID, typeof (GET_PROFILE_TRACE_INFO));
 
                         actual_cycle_size = ((GET_PROFILE_TRACE_INFO) packet).UnencodedSize;
@@ -235,7 +233,7 @@ namespace GALRAVIO.ViewModels
                                 ProfileA.SetTimeStamp(UtcTimeConverter.GetTimeFromEpoch(((GET_PROFILE_TRACE_INFO) packet).Time)
                                     .ToLocalTime());
                                 ProfileA.SystemName = currentConnection.Name;
-                                ProfileA.ConnectionDetails = GetPumpDetails(select);
+                                ProfileA.ConnectionDetails = GetPumpDetails(currentConnection);
                                 ProfileA.Module_Type = mFwVerInfo.ModuleType;
 								ProfileA.StartOfCycle = ((GET_PROFILE_TRACE_INFO) packet).StartCycle;
                                 ProfileA.EndOfCycle = ((GET_PROFILE_TRACE_INFO) packet).EndCycle;
@@ -292,7 +290,7 @@ namespace GALRAVIO.ViewModels
                                 ProfileB.SetTimeStamp(UtcTimeConverter.GetTimeFromEpoch(((GET_PROFILE_TRACE_INFO) packet).Time)
                                     .ToLocalTime());
                                 ProfileB.SystemName = currentConnection.Name;
-                                ProfileB.ConnectionDetails = GetPumpDetails(select);
+                                ProfileB.ConnectionDetails = GetPumpDetails(currentConnection);
                                 ProfileB.EndOfCycle = ((GET_PROFILE_TRACE_INFO) packet).EndCycle;
                                 ProfileB.Module_Type = mFwVerInfo.ModuleType;
 								ProfileB.StartOfCycle = ((GET_PROFILE_TRACE_INFO) packet).StartCycle;
@@ -666,10 +664,8 @@ namespace GALRAVIO.ViewModels
                 if (e.Result == null)
                 foreach (Traces trace in TracesDict.Keys)
                 {
-                    var units = TracesUnitsDict[trace];
-
                     tracename = string.Format("{0} ({1})", TracesDict[trace],
-                        units);
+                        TracesUnitsDict[trace]);
 
                     if (TracesFourBytePairsDict.ToArray().Select(p => p.Value[0]).Contains(trace))
                     {

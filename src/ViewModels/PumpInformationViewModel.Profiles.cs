@@ -60,9 +60,6 @@ namespace GALRAVIO.ViewModels
         private bool DC_LoadedLatest, DC_LoadedReference;
         private uint? DC_LatestCycleLoaded, DC_LatestReferenceCycleLoaded;
 
-        /// <summary>The connection whose details a profile header gives: the one in use.</summary>
-        private RegistryKeyPair select => currentConnection;
-
         /// <summary>True once the profile's traces are on the chart (MainWindow sets it after binding them).</summary>
         public bool ProfileShowHideA { get { return mProfileShowHideA; } set { mProfileShowHideA = value; RaisePropertyChanged(() => ProfileShowHideA); } }
         public bool ProfileShowHideB { get { return mProfileShowHideB; } set { mProfileShowHideB = value; RaisePropertyChanged(() => ProfileShowHideB); } }
@@ -213,7 +210,7 @@ namespace GALRAVIO.ViewModels
             if (info.SystemName == "" && currentConnection != null)
             {
                 info.SystemName = currentConnection.Name;
-                info.ConnectionDetails = GetPumpDetails(select);
+                info.ConnectionDetails = GetPumpDetails(currentConnection);
                 info.Module_Type = mFwVerInfo.ModuleType;
             }
             var sep = Utility.Separator;
