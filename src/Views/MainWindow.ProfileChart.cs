@@ -32,7 +32,7 @@ namespace GALRAVIO.Views
                 if (s.XValues.Count > 0)
                 {
                     s.Clear();
-                    teeChart.Axes.Bottom.SetMinMax(0, 2000);
+                    teeChart.Axes.Bottom.SetMinMax(0, GRAPH_X_AXIS_SIZE);
                     teeChart.Invalidate();
                 }
         }
@@ -293,7 +293,7 @@ namespace GALRAVIO.Views
                             g.Ellipse(new Rect(ProfilingTeeChart.Chart.Axes.Bottom.CalcXPosValue(cursorXValue) - 4, y - 4, 8, 8));
                         // The third slot of each profile (index 2 or 6) is shown with five
                         // decimals; all others use two.
-                        string displayPrecision = i % 4 == 2 ? "0.00000" : "0.00";
+                        string displayPrecision = i % seriesPerProfile == 2 ? "0.00000" : "0.00";
                         if (i >= 0 && i < seriesPerProfile && ProfilingTeeChart.Series[i].Visible)
                         {
                             g.Font.Color = ProfilingTeeChart.Series[i].Color;

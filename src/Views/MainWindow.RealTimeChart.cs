@@ -110,7 +110,7 @@ namespace GALRAVIO.Views
             //bottom
             teeChart.Axes.Bottom.Automatic = false;
             teeChart.Axes.Bottom.Minimum = 0f;
-            teeChart.Axes.Bottom.Maximum = 2000f;
+            teeChart.Axes.Bottom.Maximum = GRAPH_X_AXIS_SIZE;
             teeChart.Axes.Bottom.Labels.Font.Color = Colors.Black;
             teeChart.Axes.Bottom.Labels.Visible = true;
 
@@ -276,7 +276,7 @@ namespace GALRAVIO.Views
             }
 
             // end add realtime traces
-            mTestTimer = new Timer((TimerCallback)mTestTimer_Tick, null, 0, DEFAULT_RTGRAPH_TICK_RATE_MS);
+            mTestTimer = new Timer(mTestTimer_Tick, null, 0, DEFAULT_RTGRAPH_TICK_RATE_MS);
         }
 
         bool m_bMouseDown = false;
@@ -430,7 +430,7 @@ namespace GALRAVIO.Views
                     // callback stream runs.
                     mTestTimer.Dispose();
                 }
-                mTestTimer = new Timer((TimerCallback)mTestTimer_Tick, null, 0, (int)_VM.SystemStatus.RT_GraphSampleRate_ms);
+                mTestTimer = new Timer(mTestTimer_Tick, null, 0, (int)_VM.SystemStatus.RT_GraphSampleRate_ms);
                 Logging.Info(string.Format( "X_AXIS_LEN: {0}   SAMPLE_RATE: {1}    NUM_POINTS: {2}    NUM_POINTS_DELAY: {3}", rtGraphXAxisLenth.ToString(),
                         _VM.SystemStatus.RT_GraphSampleRate_ms.ToString(), _VM.NUM_POINTS.ToString(), _VM.NUM_POINTS_DELAY.ToString()));
             }

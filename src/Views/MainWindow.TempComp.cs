@@ -153,7 +153,7 @@ namespace GALRAVIO.Views
                 xFitLineValues[1] = _dTempAxisMaximum - 20;
                 yFitLineValues = firstOrderFit.Fit(xFitLineValues);
 
-                Series _series0 = TempCompTeeChart.Series[0] as Series;
+                Series _series0 = TempCompTeeChart.Series[0];
                 _series0.Clear();
                 for (int i = 0; i < xFitLineValues.Count(); i++)
                 {
@@ -166,7 +166,7 @@ namespace GALRAVIO.Views
                 ClearResidualCharts();
 
                 //Residual calculation for First Order
-                Series firstOrderResidualSeries = FirstOrderResidualTeeChart.Series[0] as Series;
+                Series firstOrderResidualSeries = FirstOrderResidualTeeChart.Series[0];
                 firstOrderResidualSeries.Clear();
                 // The two zero-line points use unshifted axis temperatures, which matches the +20
                 // the residual points get when added.
@@ -207,7 +207,7 @@ namespace GALRAVIO.Views
                 yPolyFitLineValues = polyFit.Fit(xPolyFitLineValues);
 
                 //Generated Second Order Fit
-                Series _series1 = TempCompTeeChart.Series[1] as Series;
+                Series _series1 = TempCompTeeChart.Series[1];
                 _series1.Clear();
                 for (int i = 0; i < xPolyFitLineValues.Count(); i++)
                 {
@@ -217,7 +217,7 @@ namespace GALRAVIO.Views
                 }
 
                 //Residual calculation for Second Order
-                Series secondOrderResidualSeries = SecondOrderResidualTeeChart.Series[0] as Series;
+                Series secondOrderResidualSeries = SecondOrderResidualTeeChart.Series[0];
                 secondOrderResidualSeries.Clear();
                 secondOrderResidualSeries.Add(_dTempAxisMinimum, 0); //first point
                 secondOrderResidualSeries.Add(_dTempAxisMaximum, 0); //second point
@@ -306,8 +306,7 @@ namespace GALRAVIO.Views
                                 StringBuilder sb = new StringBuilder();
                                 sb.AppendLine("INTERVAL," + _VM.Interval);
                                 sb.AppendLine("DURATION," + _VM.Duration);
-                                string _header1 = _VM.GenerateFileHeader(info, "TCC_GC", sb.ToString());
-                                sw.Write(_header1);
+                                sw.Write(_VM.GenerateFileHeader(info, "TCC_GC", sb.ToString()));
                                 TCC_samplecnt = 0;
                                 _VM.TCC_fileHeaderWritten = true;
                             }
@@ -488,8 +487,7 @@ namespace GALRAVIO.Views
                                 sb.AppendLine("2nd Order C1, " + _VM.RITempCompVM.AppTempCompSecondOrderFit_C1.RegisterValue);
                                 sb.AppendLine("2nd Order C2, " + _VM.RITempCompVM.AppTempCompSecondOrderFit_C2.RegisterValue);
                                 sb.AppendLine("1st Order C1, " + _VM.RITempCompVM.AppTempCompFirstOrderFit_C1.RegisterValue);
-                                string _header1 = _VM.GenerateFileHeader(info, "TCC_MON", sb.ToString());
-                                sw.Write(_header1);
+                                sw.Write(_VM.GenerateFileHeader(info, "TCC_MON", sb.ToString()));
                                 TCC_samplecnt = 0;
                                 _VM.TCC_fileHeaderWritten = true;
                             }
@@ -560,8 +558,7 @@ namespace GALRAVIO.Views
                 var _t = GenerateCoeff_Interval.Text;
                 // The text box is parsed by hand. Any non-integer text falls back to an interval
                 // of 1.
-                int _i = int.Parse(_t);
-                _VM.Interval = _i;
+                _VM.Interval = int.Parse(_t);
                 Logging.Info("GetTempComp_Interval() val=" + _t);
             }
             catch (Exception ex)

@@ -378,7 +378,7 @@ namespace GALRAVIO.Views
                     offset = 0;
                     break;
                 case "B":
-                    offset = step; ;
+                    offset = step;
                     break;
                 default:
                     return;
@@ -470,7 +470,7 @@ namespace GALRAVIO.Views
                     offset = 0;
                     break;
                 case "B":
-                    offset = step; ;
+                    offset = step;
                     break;
                 default:
                     return;
@@ -488,7 +488,7 @@ namespace GALRAVIO.Views
                     // Rows are written for pixels 0 to 127. Each of the pump's six series must
                     // hold at least 128 values, or the indexing throws and the save-error notice
                     // is sent instead.
-                    int pixels = 128;
+                    int pixels = CurvesReply.Pixels;
                     String buff = String.Empty;
 
                     for (int i = 0; i < pixels; i++)
@@ -613,7 +613,7 @@ namespace GALRAVIO.Views
                 {
                     StringBuilder sb = new StringBuilder();
                     sb.AppendLine("Pixel" + Utility.Separator + "TIR");
-                    int pixels = 128;
+                    int pixels = CurvesReply.Pixels;
                     String buff = String.Empty;
 
                     for (int i = 0; i < pixels; i++)
@@ -793,7 +793,7 @@ namespace GALRAVIO.Views
         /// <summary>
         /// This is the default realtime graph tick period in milliseconds.
         /// </summary>
-        const int DEFAULT_RTGRAPH_TICK_RATE_MS = (int)(100);
+        const int DEFAULT_RTGRAPH_TICK_RATE_MS = 100;
 
         private System.Threading.ManualResetEvent _delayMSE;
         private System.Func<bool> TBDelay;
