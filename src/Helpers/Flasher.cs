@@ -305,7 +305,7 @@ namespace GALRAVIO.Helpers
                         if (Logging.IfLogging())
                             Logging.Info("RetryAfterFlashBurn() returnCode=" + returnCode);
 
-                        if (networkHeader.ReturnCode == (UInt16)0)
+                        if (networkHeader.ReturnCode == (UInt16)PumpInformationViewModel.ReturnCodes.SUCCESS)
                             return true;
 
                     }
@@ -398,7 +398,7 @@ namespace GALRAVIO.Helpers
                     if (Logging.IfLogging())
                         Logging.Info(String.Format("SendSegment() networkHeader.ReturnCode={0} ", repHeader.ReturnCode));
 
-                    if (repHeader.ReturnCode != (UInt16)0)
+                    if (repHeader.ReturnCode != (UInt16)PumpInformationViewModel.ReturnCodes.SUCCESS)
                     {
                         if (Logging.IfLogging())
                             Logging.Error(String.Format(
@@ -465,7 +465,7 @@ namespace GALRAVIO.Helpers
                             Utility.ByteArrayToStructure(receiveData, ref networkHeader, typeof(NetworkReplyHeader));
                             repHeader = (NetworkReplyHeader)networkHeader;
 
-                            if (repHeader.ReturnCode != (UInt16)0)
+                            if (repHeader.ReturnCode != (UInt16)PumpInformationViewModel.ReturnCodes.SUCCESS)
                             {
                                 if (Logging.IfLogging())
                                     Logging.Info(String.Format(
@@ -493,7 +493,7 @@ namespace GALRAVIO.Helpers
 
                     // The caller receives a fresh, zero-filled buffer of 512000 bytes for the next
                     // segment. That size limits how large a segment's Size can be.
-                    SegmentBuffer = new byte[(int)512000];
+                    SegmentBuffer = new byte[FirmwareImage.MaxSegmentSize];
 
                 }
                 else
@@ -506,7 +506,7 @@ namespace GALRAVIO.Helpers
                 return (UInt16)1015;
             }
 
-            return 0;
+            return (UInt16)PumpInformationViewModel.ReturnCodes.SUCCESS;
 
         }
 

@@ -1,5 +1,6 @@
 using System;
 using GALRAVIO.Helpers;
+using GALRAVIO.ViewModels;
 
 namespace GALRAVIO.Models
 {
@@ -9,7 +10,7 @@ namespace GALRAVIO.Models
     /// </summary>
     public class PumpRealTimeStatus : NotificationObject
     {
-        private short mStatus = 10001;                                 // 2
+        private short mStatus = (short)PumpInformationViewModel.StatusCodes.ST_STATUS_SYSTEM_DISCONNECTED;                                 // 2
 
         private bool mProfileCycleChanged;
         public bool mProfileCycleError;
@@ -397,7 +398,7 @@ namespace GALRAVIO.Models
             TotalAlarms = 0;
             TotalCycleCounts = 0;
             // This matches the initial value of mStatus.
-            Status = 10001;
+            Status = (short)PumpInformationViewModel.StatusCodes.ST_STATUS_SYSTEM_DISCONNECTED;
             Indicators = 0;
             Infos = 0;
             CriticalErrors = 0;

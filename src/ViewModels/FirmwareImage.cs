@@ -75,11 +75,11 @@ namespace GALRAVIO.ViewModels
                         return rc;
                     segment.Value.CopyTo(buffer);
                 }
-                if (rc != 0)
+                if (rc != (ushort)PumpInformationViewModel.ReturnCodes.SUCCESS)
                     return rc;
             }
 
-            return Flasher.RetryAfterFlashBurn(cIntf, cdc, key) ? (ushort)0 : (ushort)1015;
+            return Flasher.RetryAfterFlashBurn(cIntf, cdc, key) ? (ushort)PumpInformationViewModel.ReturnCodes.SUCCESS : (ushort)1015;
         }
     }
 }

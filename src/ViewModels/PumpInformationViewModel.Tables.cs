@@ -487,9 +487,9 @@ namespace GALRAVIO.ViewModels
             {
                 DownloadingFirmware = false;
                 var rc = e.Error != null ? (UInt16)ReturnCodes.ST_RET_COMM_ERROR : (UInt16)e.Result;
-                FirmwareStatus = rc == 0 ? "Firmware download complete" : "Firmware download failed: " + ReturnCodeText(rc);
+                FirmwareStatus = rc == (UInt16)ReturnCodes.SUCCESS ? "Firmware download complete" : "Firmware download failed: " + ReturnCodeText(rc);
                 if (e.Error != null && Logging.IfLogging()) Logging.Error("DownloadFirmware() " + e.Error.Message);
-                if (rc == 0) ReadVersion();
+                if (rc == (UInt16)ReturnCodes.SUCCESS) ReadVersion();
             };
             worker.RunWorkerAsync();
         }
