@@ -6,8 +6,8 @@ namespace GALRAVIO.Models
     /// <summary>
     /// One unit in the connections list: its name, the details that identify it and its tags
     /// (tag name to value). The connections filter searches all three, and the filtered list is
-    /// what gets saved to a file. It is also the code's PumpConnectionInfo (the connection state
-    /// behind PumpConnectInfo.Connected): one type under the one name PumpConnection.
+    /// what gets saved to a file. It also holds the connection state behind
+    /// PumpConnectInfo.Connected.
     /// </summary>
     public class PumpConnection : NotificationObject
     {

@@ -21,10 +21,6 @@ namespace GALRAVIO.ViewModels
     /// </summary>
     public partial class PumpInformationViewModel
     {
-        /// <summary>The unit's serial address behind the gateway, and the gateway port it sits on.</summary>
-        private const byte UNIT_ADDRESS = 0x01;
-        private const ushort UNIT_COM_PORT = 0;
-
         internal UInt16 USER_KEY;
         internal bool USER_KEY_VALID;
 

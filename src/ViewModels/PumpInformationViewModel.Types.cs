@@ -7,8 +7,7 @@ namespace GALRAVIO.ViewModels
     public partial class PumpInformationViewModel
     {
         /// <summary>
-        /// Serial command codes sent to the unit (one byte on the wire). Codes below 0x40 are the ones the
-        /// first parts of the program use; later commands take their own ranges (0x40 and up).
+        /// Serial command codes sent to the unit (one byte on the wire).
         /// </summary>
         public enum GalravioSerialCommandCode : byte
         {

@@ -81,8 +81,7 @@ namespace GALRAVIO.Views
             // not applied to any child box here.
             if (d is RegisterEntry)
             {
-                DependencyProperty dp = e.Property;
-                if (dp == RegisterEntry.RegValueBoxWidthProperty) { } //property
+                if (e.Property == RegisterEntry.RegValueBoxWidthProperty) { } //property
             }
         }
 
@@ -110,8 +109,7 @@ namespace GALRAVIO.Views
         {
             if (d is RegisterEntry)
             {
-                DependencyProperty dp = e.Property;
-                if (dp == RegisterEntry.CmbValueBoxWidthProperty) { } //property
+                if (e.Property == RegisterEntry.CmbValueBoxWidthProperty) { } //property
         }
         }
 
