@@ -115,7 +115,7 @@ namespace GALRAVIO.ViewModels
                                     {
                                         DataTable dt = new DataTable(tracename.Replace(" Low Byte", "").Trim());
                                         DataColumn col0 =
-                                            new DataColumn("Time(sec)", typeof(double));
+                                            new DataColumn(ProfileTimeColumn, typeof(double));
                                         DataColumn col1 = new DataColumn(
                                             tracename.Replace(" Low Byte", "").Trim(), typeof(double));
                                         dt.Columns.Add(col0);
@@ -748,7 +748,7 @@ namespace GALRAVIO.ViewModels
                                     var filteredTable = tbl.AsEnumerable()
                                         .Where(row => row.Field<double>(0) != 0 || row.Field<double>(0) == minTime)
                                         .CopyToDataTable();
-                                    Data.GraphSeriesA.Add(filteredTable.TableName, new ChartSeries(filteredTable, "Time(sec)", filteredTable.TableName));
+                                    Data.GraphSeriesA.Add(filteredTable.TableName, new ChartSeries(filteredTable, ProfileTimeColumn, filteredTable.TableName));
                                 });
                                 ProfileA.DeserializedChartData = Data.GraphSeriesA;
                                 Mediator.NotifyColleagues("ProfileAdd", ProfileA);
