@@ -33,12 +33,11 @@ namespace GALRAVIO.Tests
             var connection = new COMMSIntf("127.0.0.1", mGateway.Port, 1, 0, false).Connect(null);
             CommunicationsInterface.ReceiveTimeout(connection, 1500);
             Assert.True(CommunicationsInterface.SendBytes(connection, PumpInformationViewModel.GalravioSerialCommandCode.GET_CURVES, null, 0, false));
-            var reply = CommunicationsInterface.ReceiveBytes(connection);
+            var data = PumpInformationViewModel.Replies.DecodeReply(CommunicationsInterface.ReceiveBytes(connection), out var returnCode);
             CommunicationsInterface.ClientDirectClose(connection);
-            Assert.Equal(0, BitConverter.ToUInt16(reply, 0));
+            Assert.Equal(0, returnCode);
 
-            // the data after the network (18 bytes) and serial (4 bytes) reply headers
-            var curves = CurvesReply.ToDataSet(reply.Skip(22).ToArray());
+            var curves = CurvesReply.ToDataSet(data);
 
             Assert.Equal(new[] { "DarkRead", "LightRead", "Delta", "AirSensorRead", "TIR", "TIR_FirstD" },
                 curves.Tables.Cast<DataTable>().Select(t => t.TableName));

@@ -102,7 +102,7 @@ namespace GALRAVIO.Tests
         }
 
         /// <summary>An S3 record: count, 4 address bytes, data, ones' complement checksum.</summary>
-        internal static string S3(uint address, byte[] data, int checksumError = 0)
+        private static string S3(uint address, byte[] data, int checksumError = 0)
         {
             var bytes = new[] { (byte)(data.Length + 5) }.Concat(BitConverter.GetBytes(address).Reverse()).Concat(data).ToList();
             bytes.Add((byte)(~bytes.Sum(b => b) + checksumError));
